@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DeviceDecode;
+using DeviceDecode.Model.EntityClasses;
+using DeviceDecode.Model.HelperClasses;
+using DeviceDecode.Model.DatabaseSpecific;
+using DeviceDecode.Model.FactoryClasses;
+using DeviceDecode.Model;
+using DeviceDecode.Model.Expressions;
+using DeviceDecode.Model.EntityInterfaces;
+using DeviceDecode.Model.InformationClasses;
+using DeviceDecode.CustomCtrl;
+using System.Web;
+using DeviceDecode.Model.Dao;
+using QRCoder;
+using System.Speech.Synthesis;
+using System.Drawing.Imaging;
+using DeviceDecode.Model.EntityFactories;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using DeviceDecode.Properties;
+
+namespace DeviceDecode.UI
+{
+    public partial class DeskList : Form
+    {
+        desk mids;
+        int infoids = 0;
+        List<int> deskInfos = new List<int>();
+        public DeskList(desk ids)
+        {
+            InitializeComponent();
+            mids = ids;
+            JObject data = new JObject();
+            data.Add("IDs", mids.CurrentInfo.orderIDs);
+            string str = string.Empty;
+            str = JQRequest.SendToString(79, data.ToString());
+            // An empty response shows nothing and leaves the list empty.
+            if (str != string.Empty)
+            {
+                JObject jo = (JObject)JsonConvert.DeserializeObject(str);
+
+                // An errorCode of "0" means success; any other code shows the server's message.
+                if (jo["errorCode"].ToString().Equals("0"))
+                {
+                    JArray jj = JArray.Parse(jo["data"].ToString());
+                    // With no orders returned, infoids stays 0 and deskInfos stays empty.
+                    if (jj.Count <= 0)
+                        return;
+                    foreach (var item in jj)
+                    {
+                        JQDeskInfo model = JQDeskInfo.CreateFromJSON((JObject)item);
+                        // Only the first order returned becomes the merge target.
+                        if (deskInfos.Count == 0)
+                        {
+                            infoids = model.ID;
+                        }
+                        deskInfos.Add(model.ID);
+                        deskListView lv = new deskListView(model);
+                        this.flowLayoutPanel1.Controls.Add(lv);
+                        lv.Click += new EventHandler(Deskitem_Click);
+                        // Clicks on child labels do not reach the panel's Click handler, so each
+                        // label is wired as well.
+                        lv.label1.Click += new EventHandler(label_Click);
+                        lv.label2.Click += new EventHandler(label_Click);
+                        lv.label3.Click += new EventHandler(label_Click);
+                    }
+                    // The first order is taken out of the list, so the merge request names it once
+                    // as the target and sends only the others. For orders 11, 12 and 13, ID is 11
+                    // and IDs is [12, 13].
+                    this.deskInfos.Remove(infoids);
+                }
+                else
+                {
+                    MessageBox.Show(jo["message"].ToString());
+                }
+            }
+        }
+        /// <summary>
+        /// 选择桌位订单
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Deskitem_Click(object sender, EventArgs e)
+        {
+            DeviceDecode.CustomCtrl.deskListView dlv = (DeviceDecode.CustomCtrl.deskListView)sender;
+            // The cast requires the control's Tag to hold a JQDeskInfo.
+            mids.CurrentInfo = (JQDeskInfo)dlv.Tag;
+            this.DialogResult = DialogResult.OK;
+        }
+        /// <summary>
+        /// 选则桌位订单
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void label_Click(object sender, EventArgs e)
+        {
+            Label dlv = (Label)sender;
+            // The cast requires the label's Tag to hold a JQDeskInfo.
+            mids.CurrentInfo = (JQDeskInfo)dlv.Tag;
+            this.DialogResult = DialogResult.OK;
+        }
+        /// <summary>
+        /// 订单合并
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            ReqDataODIDs data = new ReqDataODIDs();
+            data.ID = infoids;
+            data.IDs = deskInfos;
+            string str = string.Empty;
+            str = JQRequest.SendToString(78, JQJSONConvert<ReqDataODIDs>.ToJSON(data));
+            if (str != string.Empty)
+            {
+                JObject jo = (JObject)JsonConvert.DeserializeObject(str);
+
+                if (jo["errorCode"].ToString().Equals("0"))
+                {
+                    MessageBox.Show("合桌成功");
+                    // Only a picked order closes with OK and reassigns CurrentInfo; here it is
+                    // left unchanged.
+                    this.DialogResult = DialogResult.Cancel;
+                }
+                else
+                {
+                    MessageBox.Show(jo["message"].ToString());
+                }
+            }
+        }
+        /// <summary>
+        /// Request body for the merge: ID is the target order, IDs the orders merged into it.
+        /// </summary>
+        class ReqDataODIDs
+        {
+            public List<int> IDs;
+            public int ID { get; set; }
+        }
+    }
+}

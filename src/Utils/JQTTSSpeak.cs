@@ -1,0 +1,64 @@
+using System.Speech.Synthesis;
+using System;
+
+namespace DeviceDecode.Utils
+{
+    class JQTTSSpeak
+    {
+        private static object locker = new object();
+        private string info;
+
+        private JQTTSSpeak(string info)
+        {
+            this.info = info;
+        }
+
+        public static void SpeakThread(object obj)
+        {
+            {
+                JQTTSSpeak jqtts = obj as JQTTSSpeak;
+                SpeechSynthesizer sss = new SpeechSynthesizer();
+                try
+                {
+                    string os = JQSysInfo.GetSystem();
+                    if (os.Equals("Windows8.OrWindows8.1") || os.Equals("Windows10") || os.Equals("Windows2012"))
+                    {
+                        sss.SelectVoice("Microsoft Huihui Desktop");
+                    }
+                    else
+                    {
+                        sss.SelectVoice("Microsoft Lili");
+                    }
+                    sss.Volume = 99;
+                    sss.Speak(jqtts.info);
+                    jqtts = null;
+                }
+                catch(Exception e)
+                {
+                    JQSysInfo.WriteLog("eeee" + e.Message);
+                }
+                if (sss != null)
+                {
+                    sss.SpeakAsyncCancelAll();
+                    sss.Dispose();
+                    sss = null;
+                }
+
+                jqtts = null;
+
+                GC.Collect();
+            }
+        }
+
+        /// <summary>
+        /// 异步方式播放
+        /// </summary>
+        /// <param name="info"></param>
+        public static void SpeakString(string info)
+        {
+            JQTTSSpeak jqtts = new JQTTSSpeak(info);
+            new Action<JQTTSSpeak>(SpeakThread).BeginInvoke(jqtts, null, null);
+            jqtts = null;
+        }
+    }
+}
