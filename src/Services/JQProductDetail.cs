@@ -16,7 +16,7 @@ namespace DeviceDecode.Services
 
         protected override void Do_Work(object sender, DoWorkEventArgs e)
         {
-            JQOrdingHandle worker = (sender as JQOrdingHandle);
+            JQProductDetail worker = (sender as JQProductDetail);
             // The request carries the logged-in user's token and muuid, so it requires a completed
             // login; the result and parsed response are stored on the sender.
             string json = new DeviceDecode.Model.JQRequest(JQSettingInfo.userInfo.token, (JQSettingInfo.userInfo.muuid), op, data).ToString();

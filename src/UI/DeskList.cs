@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DeviceDecode;
-using DeviceDecode.Model.EntityClasses;
-using DeviceDecode.Model.HelperClasses;
-using DeviceDecode.Model.DatabaseSpecific;
-using DeviceDecode.Model.FactoryClasses;
 using DeviceDecode.Model;
-using DeviceDecode.Model.Expressions;
-using DeviceDecode.Model.EntityInterfaces;
-using DeviceDecode.Model.InformationClasses;
 using DeviceDecode.CustomCtrl;
 using System.Web;
-using DeviceDecode.Model.Dao;
 using QRCoder;
 using System.Speech.Synthesis;
 using System.Drawing.Imaging;
-using DeviceDecode.Model.EntityFactories;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DeviceDecode.Properties;
@@ -26,10 +17,10 @@ namespace DeviceDecode.UI
 {
     public partial class DeskList : Form
     {
-        desk mids;
+        DeskCell mids;
         int infoids = 0;
         List<int> deskInfos = new List<int>();
-        public DeskList(desk ids)
+        public DeskList(DeskCell ids)
         {
             InitializeComponent();
             mids = ids;

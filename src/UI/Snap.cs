@@ -22,7 +22,7 @@ namespace DeviceDecode.UI
         public JQDeskInfo DeskInfo;
         private List<Menu> menus;
         public Ordering Ordering;
-        public orderOperation OrderOperation;
+        public Ordering OrderOperation;
         public int type;
 
         private IContainer components = null;
