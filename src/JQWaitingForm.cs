@@ -5,11 +5,13 @@ using System.Windows.Forms;
 namespace DeviceDecode
 {
     /// <summary>
-    /// 请求进行中显示的等待窗口. Myclose 可在任何线程、甚至在窗口显示之前调用.
+    /// 请求进行中显示的等待窗口. Myclose 可在任何线程、甚至在窗口显示之前调用: 它只做标记, 由窗口自己的
+    /// 定时器在界面线程上关闭窗口. 定时器消息也唤醒嵌套的模态循环, 使外层等待窗口在内层结束后能关闭.
     /// </summary>
     public class JQWaitingForm : Form
     {
         private volatile bool closing = false;
+        private Timer timer = new Timer();
 
         public JQWaitingForm(Form owner)
         {
@@ -23,20 +25,25 @@ namespace DeviceDecode
             label.Dock = DockStyle.Fill;
             label.TextAlign = ContentAlignment.MiddleCenter;
             Controls.Add(label);
-            Shown += (sender, e) =>
+            timer.Interval = 50;
+            timer.Tick += (sender, e) =>
             {
-                if (closing)
+                if (closing && Visible)
                     Close();
             };
+            timer.Start();
         }
 
         public void Myclose()
         {
             closing = true;
-            if (IsHandleCreated)
-            {
-                BeginInvoke(new MethodInvoker(Close));
-            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                timer.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

@@ -247,7 +247,7 @@ namespace DeviceDecode.CustomCtrl
             // JQOrderingSpec
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.presentButton);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.presentText);

@@ -76,7 +76,7 @@ namespace DeviceDecode.CustomCtrl
             // JQOrdingSelected
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.SystemColors.ActiveCaption;
             this.Controls.Add(this.Add);
             this.Controls.Add(this.Plus);
