@@ -10,9 +10,9 @@ namespace DeviceDecode
     /// </summary>
     public class ScanerHook : IMessageFilter
     {
-        private const int WM_CHAR = 0x0102;
+        private const int WM_KEYDOWN = 0x0100;
         // 扫码枪两次按键的最长间隔(毫秒)
-        private const int MaxInterval = 50;
+        private const int MaxInterval = 80;
 
         public delegate void ScanerDelegate(ScanerCodes codes);
         public event ScanerDelegate ScanerEvent;
@@ -38,11 +38,13 @@ namespace DeviceDecode
 
         public bool PreFilterMessage(ref Message m)
         {
-            if (m.Msg != WM_CHAR)
+            if (m.Msg != WM_KEYDOWN)
             {
                 return false;
             }
-            char c = (char)m.WParam.ToInt32();
+            // 按键的虚拟键码: 数字键 '0'..'9', 小键盘数字 0x60..0x69, 回车 0x0D
+            int key = m.WParam.ToInt32();
+            char c = (key >= 0x60 && key <= 0x69) ? (char)('0' + key - 0x60) : (char)key;
             DateTime now = DateTime.Now;
             if ((now - lastKey).TotalMilliseconds > MaxInterval)
             {
