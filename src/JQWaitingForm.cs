@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace DeviceDecode
 {
     /// <summary>
-    /// 请求进行中显示的等待窗口. Myclose 可在任何线程、甚至在窗口显示之前调用: 它只做标记, 由窗口自己的
-    /// 定时器在界面线程上关闭窗口. 定时器消息也唤醒嵌套的模态循环, 使外层等待窗口在内层结束后能关闭.
+    /// 请求进行中显示的等待窗口. Myclose 可在任何线程、甚至在窗口显示之前调用: 不在界面线程上时只做标记,
+    /// 由窗口自己的定时器在界面线程上关闭窗口. 定时器消息也唤醒嵌套的模态循环, 使外层等待窗口在内层结束后能关闭.
     /// </summary>
     public class JQWaitingForm : Form
     {
@@ -37,6 +37,8 @@ namespace DeviceDecode
         public void Myclose()
         {
             closing = true;
+            if (IsHandleCreated && !InvokeRequired && Visible)
+                Close();
         }
 
         protected override void Dispose(bool disposing)
