@@ -97,7 +97,10 @@ namespace DeviceDecode.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? EnumerateForms() : new Form[0]))
+            List<Form> open = new List<Form>(EnumerateForms());
+            // A window waiting on a request is answered once the request is done.
+            bool waiting = open.Exists(f => f is JQWaitingForm && f.Visible);
+            foreach (Form f in open)
             {
                 if (!f.Visible)
                     continue;
@@ -106,7 +109,7 @@ namespace DeviceDecode.Tests
                     Messages.Add((string)TestEnv.Field(f, "msgbox_text"));
                     f.Close();
                 }
-                else if (answer != null && answer(f))
+                else if (answer != null && !waiting && answer(f))
                 {
                     answer = null;
                 }
