@@ -199,7 +199,8 @@ namespace DeviceDecode.Network
             }
         }
 
-        private static readonly string SendServiceHost = "smtp.qq.com";
-        private static readonly int SendServicePort = 587;
+        // 环境变量 JQ_SMTP_HOST、JQ_SMTP_PORT 可指定其他 SMTP 服务器
+        private static readonly string SendServiceHost = Environment.GetEnvironmentVariable("JQ_SMTP_HOST") ?? "smtp.qq.com";
+        private static readonly int SendServicePort = int.Parse(Environment.GetEnvironmentVariable("JQ_SMTP_PORT") ?? "587");
     }
 }

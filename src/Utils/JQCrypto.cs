@@ -65,7 +65,7 @@ namespace DeviceDecode.Utils
                 cs.Write(byteDecryptData, 0, byteDecryptData.Length);
                 cs.FlushFinalBlock();
 
-                return Encoding.Default.GetString(ms.ToArray());
+                return Encoding.UTF8.GetString(ms.ToArray());
             } 
             catch
             {

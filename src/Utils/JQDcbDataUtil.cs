@@ -73,7 +73,7 @@ namespace DeviceDecode.Utils
             }
             else
             {
-                sb.Append(str.Substring(0, num - cc));
+                sb.Append(InterceptString(str, num, true));
             }
 
             return sb.ToString();
@@ -108,7 +108,7 @@ namespace DeviceDecode.Utils
             }
             else
             {
-                sb.Append(str.Substring(0, num - cc));
+                sb.Append(InterceptString(str, num, true));
             }
 
             return sb.ToString();
