@@ -19,6 +19,7 @@ namespace DeviceDecode.Tests
         public BoardTests()
         {
             TestEnv.ResetServer();
+            PullData.PullMenuProductProductAttr();
         }
 
         internal static string NewOrder(string deskNO, int productID, int count)
@@ -58,7 +59,7 @@ namespace DeviceDecode.Tests
             using (new Dialogs(f =>
             {
                 Ordering o = f as Ordering;
-                if (o == null) return false;
+                if (o == null || TestEnv.Field(o, "productList") == null) return false;
                 opened.Add(((Label)TestEnv.Field(o, "Title")).Text + " " + o.orderNO);
                 o.DialogResult = DialogResult.Cancel;
                 return true;
@@ -69,7 +70,7 @@ namespace DeviceDecode.Tests
             using (new Dialogs(f =>
             {
                 Ordering o = f as Ordering;
-                if (o == null) return false;
+                if (o == null || TestEnv.Field(o, "productList") == null) return false;
                 opened.Add(((Label)TestEnv.Field(o, "Title")).Text + " " + o.orderNO);
                 o.DialogResult = DialogResult.Cancel;
                 return true;

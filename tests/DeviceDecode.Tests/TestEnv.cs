@@ -27,7 +27,9 @@ namespace DeviceDecode.Tests
         public static void Init()
         {
             if (Main != null)
+            {
                 return;
+            }
             JQSettingInfo.JQCurrentDir = Path.Combine(Path.GetTempPath(), "jqtest-" + Guid.NewGuid().ToString("N")) + "/";
             JQNetwork.APIUrl = "http://127.0.0.1:" + StartServer() + "/";
             Main = new MainForm();
@@ -86,6 +88,7 @@ namespace DeviceDecode.Tests
         public List<string> Messages = new List<string>();
         private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private Func<Form, bool> answer;
+        private HashSet<Form> seen = new HashSet<Form>();
 
         public Dialogs(Func<Form, bool> answer = null)
         {
@@ -106,8 +109,13 @@ namespace DeviceDecode.Tests
                     continue;
                 if (f.GetType().Name == "MessageBoxForm")
                 {
-                    Messages.Add((string)TestEnv.Field(f, "msgbox_text"));
-                    f.Close();
+                    // Answered as its OK button does, until it is gone; its text is taken once.
+                    if (!seen.Contains(f))
+                    {
+                        seen.Add(f);
+                        Messages.Add((string)TestEnv.Field(f, "msgbox_text"));
+                    }
+                    f.DialogResult = DialogResult.OK;
                 }
                 else if (answer != null && !waiting && answer(f))
                 {
