@@ -108,6 +108,13 @@ namespace DeviceDecode.Tests
                 Assert.Equal("总价：￥" + (28 * 2 + 58 + 10 + 2 + 45), Money(o));
 
                 JQOrdingSelected row = ((Panel)TestEnv.Field(o, "SelectContainer")).Controls.Cast<JQOrdingSelected>().First();
+                TestEnv.Call(row, "JQOrdingSelected_Click", null, null);
+                JQOrderingSpec selectedSpec = (JQOrderingSpec)TestEnv.Field(o, "SelectedSpec");
+                Assert.Same(Cart(o)[0], selectedSpec.Product);
+                TestEnv.Call(selectedSpec, "present_Click", null, null);
+                Assert.Equal(2, Cart(o)[0].gift);
+                TestEnv.Call(selectedSpec, "hide_Click", null, null);
+                Assert.Equal(0, Cart(o)[0].gift);
                 TestEnv.Call(row, "Plus_Click", null, null);
                 TestEnv.Call(row, "Plus_Click", null, null);
                 Assert.Equal(2, Cart(o).Count);
