@@ -353,6 +353,10 @@ namespace ApiServer
                 if (item["subItems"] != null)
                     foreach (JToken s in item["subItems"])
                         o.lines.Add(new Line { ODID = line.ODID, isSub = 1, product = FindProduct((int)s["ID"]), count = (double)s["count"] });
+                // 必选配菜由服务端加上: 客户端提交前去掉了 fixedItem 的配菜
+                if (line.product["subItems"] != null)
+                    foreach (JToken s in line.product["subItems"])
+                        o.lines.Add(new Line { ODID = line.ODID, isSub = 1, product = FindProduct((int)s["ID"]), count = (double)s["count"] * count });
             }
         }
 

@@ -128,18 +128,21 @@ namespace DeviceDecode.Tests
             Ordering o = Open("A03");
             DoubleClick(o, "拍黄瓜");
             DoubleClick(o, "米饭");
+            DoubleClick(o, "商务套餐");
+            TestEnv.Call(Spec(o), "Submit_Click", null, null);
             ((TextBox)TestEnv.Field(o, "Number")).Text = "4";
             ((TextBox)TestEnv.Field(o, "Remark")).Text = "不要香菜";
             TestEnv.Call(o, "ording_Click", null, null);
             Assert.True(o.IsDisposed || !o.Visible);
 
             JObject desk = Desk("A03");
-            Assert.Equal(14.0, (double)desk["saleMoney"]);
+            Assert.Equal(14.0 + 45, (double)desk["saleMoney"]);
             Assert.Equal(4, (int)desk["totalNum"]);
 
             using (Ordering change = Open("A03", (string)desk["orderNO"]))
             {
-                Assert.Equal(new[] { "拍黄瓜", "米饭" }, Cart(change).Select(p => p.name));
+                Assert.Equal(new[] { "拍黄瓜", "米饭", "商务套餐" }, Cart(change).Select(p => p.name));
+                Assert.Equal("米饭", Cart(change)[2].subItems.Single().name);
                 Assert.Equal("不要香菜", ((TextBox)TestEnv.Field(change, "Remark")).Text);
                 Cart(change)[0].count = 3;
                 Cart(change)[1].count = 0;
@@ -147,8 +150,9 @@ namespace DeviceDecode.Tests
                 TestEnv.Call(change, "ording_Click", null, null);
             }
             JObject order = JObject.Parse(JQResponse.NewFromJSON(JQRequest.SendToString(86, "{\"orderNO\":\"" + desk["orderNO"] + "\"}")).data);
-            Assert.Equal(new[] { "拍黄瓜:3", "米饭:0", "可乐:1" }, order["attached"].Select(l => l["name"] + ":" + (double)l["count"]));
-            Assert.Equal(12 * 3 + 5, (double)order["primeMoney"]);
+            Assert.Equal(new[] { "拍黄瓜:3:0", "米饭:0:0", "商务套餐:1:0", "米饭:1:1", "可乐:1:0" },
+                order["attached"].Select(l => l["name"] + ":" + (double)l["count"] + ":" + l["isSub"]));
+            Assert.Equal(12 * 3 + 45 + 5, (double)order["primeMoney"]);
         }
 
         internal static JObject Desk(string deskNO)

@@ -27,11 +27,11 @@ namespace DeviceDecode.Tests
         }
 
         /// <summary>
-        /// A paid order: 水煮鱼(大份) × 2 and a 商务套餐 with its rice, paid in cash with 200.
+        /// A paid order: 水煮鱼(大份) × 2 and a 商务套餐 (the server adds its rice), paid in cash with 200.
         /// </summary>
         private static JObject PaidOrder()
         {
-            JArray lines = JArray.Parse("[{ID:103,count:2,gift:0,attrs:[{ID:1}]},{ID:401,count:1,gift:0,subItems:[{ID:301,count:1}]}]");
+            JArray lines = JArray.Parse("[{ID:103,count:2,gift:0,attrs:[{ID:1}]},{ID:401,count:1,gift:0}]");
             JObject created = JObject.Parse(JQResponse.NewFromJSON(JQRequest.SendToString(80, new JObject { { "deskNO", "A01" }, { "totalNum", 3 }, { "remark", "靠窗" }, { "attached", lines } }.ToString())).data);
             JQRequest.SendToString(83, new JObject { { "orderNO", created["orderNO"] }, { "payType", 1 }, { "payMoney", 200 } }.ToString());
             return JObject.Parse(JQResponse.NewFromJSON(JQRequest.SendToString(86, new JObject { { "orderNO", created["orderNO"] } }.ToString())).data);
