@@ -49,7 +49,7 @@ namespace DeviceDecode.DataBase
 			try {
 				int result = SQLiteUitl.CmdExecuteNonQuery("create table desk(ID integer, deskNO nvarchar(20), deskName nvarchar(64), deskStatus integer, orderID integer, orderNO varchar(64), saleMoney double, payStatus integer, serviceStatus integer, totalNum integer, createTime bigint, no char(4))");
 				SQLiteUitl.CmdExecuteNonQuery("create index index_no on desk(no)");
-				if (result > 0) {
+				if (result >= 0) {
 					return true;
 				} else {
 					return false;
@@ -174,6 +174,9 @@ namespace DeviceDecode.DataBase
 		 */
 		public int InsertList(JArray a)
 		{
+			if (a.Count == 0) {
+				return 0;
+			}
 			StringBuilder builder = new StringBuilder();
 			builder.Append("insert into desk(ID, deskNO, deskName, deskStatus, orderID, orderNO, saleMoney, payStatus, serviceStatus, totalNum, createTime, no) values");
 			string str = "({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}'),";
@@ -209,9 +212,10 @@ namespace DeviceDecode.DataBase
 			} else {
 				sql = "select * from desk";
 			}
-			SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql);
-			if (reader.Read()) {
-				return Conversion(reader.GetValues());
+			using (SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql)) {
+				if (reader.Read()) {
+					return Conversion(reader.GetValues());
+				}
 			}
 			return null;
 		}
@@ -230,6 +234,7 @@ namespace DeviceDecode.DataBase
 			while (reader.Read()) {
 				list.Add(Conversion(reader.GetValues()));
 			}
+			reader.Close();
 			return list;
 		}
     }

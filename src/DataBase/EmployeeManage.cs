@@ -43,7 +43,7 @@ namespace DeviceDecode.DataBase
 			try {
 				int result = SQLiteUitl.CmdExecuteNonQuery("create table employee(aId integer, name nvarchar(20), token char(128), no char(4), pwd char(8), dcjNo char(3))");
 				SQLiteUitl.CmdExecuteNonQuery("create index index_dcjNo on employee(dcjNo)");
-				if (result > 0) {
+				if (result >= 0) {
 					return true;
 				} else {
 					return false;
@@ -126,7 +126,10 @@ namespace DeviceDecode.DataBase
 		 * 批量插入
 		 */
 		public int InsertList(JArray a)
-		{			
+		{
+			if (a.Count == 0) {
+				return 0;
+			}
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			builder.Append("insert into employee(aId, name, token, no, pwd, dcjNo) values");
 			string str = "({0},'{1}','{2}','{3}','{4}','{5}'),";
@@ -163,9 +166,10 @@ namespace DeviceDecode.DataBase
 			} else {
 				sql = "select * from employee";
 			}
-			SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql);
-			if (reader.Read()) {
-				return Conversion(reader.GetValues());
+			using (SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql)) {
+				if (reader.Read()) {
+					return Conversion(reader.GetValues());
+				}
 			}
 			return null;
 		}
@@ -184,6 +188,7 @@ namespace DeviceDecode.DataBase
 			while (reader.Read()) {
 				list.Add(Conversion(reader.GetValues()));
 			}
+			reader.Close();
 			return list;
 		}
     }

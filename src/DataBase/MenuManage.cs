@@ -46,7 +46,7 @@ namespace DeviceDecode.DataBase
 			try {
 				int result = SQLiteUitl.CmdExecuteNonQuery("create table menu(ID integer,name nvarchar(64), no char(2))");
 				SQLiteUitl.CmdExecuteNonQuery("create index index_no on menu(no)");
-				if (result > 0) {
+				if (result >= 0) {
 					return true;
 				} else {
 					return false;
@@ -152,6 +152,9 @@ namespace DeviceDecode.DataBase
 		 */
 		public int InsertList(JArray a)
 		{
+			if (a.Count == 0) {
+				return 0;
+			}
 			
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			builder.Append("insert into menu(ID, name, no) values");
@@ -188,9 +191,10 @@ namespace DeviceDecode.DataBase
 			} else {
 				sql = "select * from menu";
 			}
-			SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql);
-			if (reader.Read()) {
-				return Conversion(reader.GetValues());
+			using (SQLiteDataReader reader = SQLiteUitl.CmdExecuteReader(sql)) {
+				if (reader.Read()) {
+					return Conversion(reader.GetValues());
+				}
 			}
 			return null;
 		}
@@ -209,6 +213,7 @@ namespace DeviceDecode.DataBase
 			while (reader.Read()) {
 				list.Add(Conversion(reader.GetValues()));
 			}
+			reader.Close();
 			return list;
 		}
 

@@ -65,6 +65,34 @@ namespace DeviceDecode.Tests
         }
 
         [Fact]
+        public void ReadsLeaveNoStatementOpenSoTablesCanBeDropped()
+        {
+            DeskManage desks = new DeskManage();
+            desks.DeleteAll();
+            desks.InsertList(JArray.Parse("[{ID:1,deskNO:'A01',deskName:'大厅1',deskStatus:0},{ID:2,deskNO:'A02',deskName:'大厅2',deskStatus:0}]"));
+            Assert.NotNull(desks.SelectOneToMap(null, false));
+            DeskManage.DropTable();
+            Assert.False(DeskManage.Exist());
+
+            MenuManage menu = new MenuManage();
+            menu.DeleteAll();
+            menu.InsertList(JArray.Parse("[{ID:1,name:'热菜',NO:'1'},{ID:2,name:'凉菜',NO:'2'}]"));
+            Assert.NotNull(menu.SelectOneToMap(null, false));
+            MenuManage.DropTable();
+            Assert.False(MenuManage.Exist());
+
+            EmployeeManage employees = new EmployeeManage();
+            employees.DeleteAll();
+            employees.InsertOne(JObject.Parse("{aId:1,name:'张三',token:'t',no:'01',pwd:'1234',dcjNo:'001'}"));
+            employees.InsertOne(JObject.Parse("{aId:2,name:'李四',token:'t',no:'02',pwd:'1234',dcjNo:'002'}"));
+            Assert.NotNull(employees.SelectOneToMap(null, false));
+            EmployeeManage.DropTable();
+            Assert.False(EmployeeManage.Exist());
+            new DeskManage();
+            new MenuManage();
+        }
+
+        [Fact]
         public void RisingDataBaseVersionDropsTheCacheTables()
         {
             new MenuManage();
