@@ -24,7 +24,7 @@ namespace DeviceDecode.Network
         {
             if (AcceptAddress.Trim().Length > 0 && SendAddress.Trim().Length > 0 && SendPwd.Trim().Length > 0)
             {
-                SendName = SendAddress.Substring(0, SendAddress.IndexOf("@") + 1);
+                SendName = SendAddress.Substring(0, SendAddress.IndexOf("@"));
                 return true;
             }
             else

@@ -28,7 +28,7 @@ namespace DeviceDecode.Network
                 string url = APIUrl.ToString();
                 if (url.StartsWith("https", StringComparison.OrdinalIgnoreCase))
                 {
-                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 }
                 HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
                 request.Method = "POST";

@@ -14,7 +14,7 @@ namespace DeviceDecode.Utils
         /// </summary>
         /// <param name="encryptString">待加密的字符串</param>
         /// <param name="sKey">加密密钥,要求为8位</param>
-        /// <returns>加密成功返回加密后的字符串，失败返回源串</returns>
+        /// <returns>加密成功返回加密后的字符串，失败返回空串</returns>
         public static string ToDESEncrypt(string encryptString, string sKey)
         {
             try 
@@ -37,7 +37,7 @@ namespace DeviceDecode.Utils
             } 
             catch
             {
-                return encryptString;
+                return string.Empty;
             }
         }
 

@@ -987,8 +987,8 @@ namespace DeviceDecode.Utils
                 //支付信息
                 top += layout.AddNormalLine(0, top, "支付号: " + printDocumentChild.orderInfo.payNO);
                 //orderInfo.payTime转换时间
-                DateTime orderTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.payTime);
+                DateTime orderTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.payTime).ToLocalTime();
                 top += layout.AddNormalLine(0, top, "支付时间: " + dt.ToString("yyyy/MM/dd HH:mm:ss"));
             }
             QRCodeInfo(top, layout, printDocumentChild);
@@ -1077,8 +1077,8 @@ namespace DeviceDecode.Utils
                 top += pl.AddNormalLine(0, top, "操作员: " + printDocumentChild.orderInfo.waiter);
             }
             // updateTime is in milliseconds since the Unix epoch, converted to local time.
-            DateTime orderTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.updateTime);
+            DateTime orderTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.updateTime).ToLocalTime();
             top += pl.AddNormalLine(0, top, "时间: " + dt.ToString("yyyy/MM/dd HH:mm:ss"));
             return top;
         }
@@ -1110,8 +1110,8 @@ namespace DeviceDecode.Utils
 
             }
 
-            DateTime orderTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.updateTime);
+            DateTime orderTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime dt = orderTime.AddMilliseconds(printDocumentChild.orderInfo.updateTime).ToLocalTime();
             top += pl.AddNormalLine(0, top, "时间: " + dt.ToString("yyyy/MM/dd HH:mm:ss"));
             return top;
         }

@@ -15,7 +15,6 @@ namespace DeviceDecode.Utils
                 return new JQBoldPrintLayout(pane, dpiX / 576f);
             }
             JQPrintLayout jq = new JQPrintLayout(pane, dpiX / 576f);
-            pane.Dispose();
 
             return jq;
         }

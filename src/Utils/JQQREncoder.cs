@@ -24,6 +24,9 @@ namespace DeviceDecode.Utils
             QRCode qrcode = new QRCode(q);
             Bitmap map = new Bitmap(icon_path);
             bt = qrcode.GetGraphic(pixel, Color.Black, Color.White, map, icon_size, icon_border, white_edge);
+            map.Dispose();
+            qrGenerator.Dispose();
+            qrcode.Dispose();
             return bt;
         }
 
@@ -46,6 +49,8 @@ namespace DeviceDecode.Utils
             QRCode qrcode = new QRCode(q);
             Bitmap map = null;
             bt = qrcode.GetGraphic(pixel, Color.Black, Color.White, map, icon_size, icon_border, white_edge);
+            qrGenerator.Dispose();
+            qrcode.Dispose();
             return bt;
         }
 

@@ -21,13 +21,20 @@ namespace DeviceDecode.Utils
                 try
                 {
                     string os = JQSysInfo.GetSystem();
-                    if (os.Equals("Windows8.OrWindows8.1") || os.Equals("Windows10") || os.Equals("Windows2012"))
+                    try
                     {
-                        sss.SelectVoice("Microsoft Huihui Desktop");
+                        if (os.Equals("Windows8.OrWindows8.1") || os.Equals("Windows10") || os.Equals("Windows2012"))
+                        {
+                            sss.SelectVoice("Microsoft Huihui Desktop");
+                        }
+                        else
+                        {
+                            sss.SelectVoice("Microsoft Lili");
+                        }
                     }
-                    else
+                    catch (ArgumentException)
                     {
-                        sss.SelectVoice("Microsoft Lili");
+                        // 未安装该语音时用默认语音
                     }
                     sss.Volume = 99;
                     sss.Speak(jqtts.info);

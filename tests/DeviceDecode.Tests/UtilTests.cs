@@ -121,6 +121,7 @@ namespace DeviceDecode.Tests
             Assert.NotEqual("订单123", secret);
             Assert.Equal("订单123", JQCrypto.ToDESDecrypt(secret, "12345678"));
             Assert.Equal("not base64", JQCrypto.ToDESDecrypt("not base64", "12345678"));
+            Assert.Equal(string.Empty, JQCrypto.ToDESEncrypt("订单123", "1234"));
 
             JQSettingInfo.userInfo = new JQUserInfo { mobile = "13800000000", password = "pw" };
             string url = JQSettingInfo.GetHomePage();
