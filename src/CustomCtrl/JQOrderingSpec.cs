@@ -34,6 +34,8 @@ namespace DeviceDecode.CustomCtrl
         //备注
         string remark;
 
+        static readonly Font nameFont = new Font("微软雅黑", 10);
+
         public JQOrderingSpec()
         {
             InitializeComponent();
@@ -50,7 +52,9 @@ namespace DeviceDecode.CustomCtrl
         /// </summary>
         void resetControls()
         {
-            // This also removes the designer's placeholder group boxes from the panel.
+            // This also removes the designer's placeholder group boxes from the panel. The removed
+            // controls are disposed.
+            container.Controls.Cast<Control>().ToList().ForEach(c => c.Dispose());
             container.Controls.Clear();
             //区分：规格(type=1)和口味(type=2)
             var accessoryAttrs = new List<JQProductAttrItem>();//配菜做菜属性
@@ -67,7 +71,7 @@ namespace DeviceDecode.CustomCtrl
             lbl.Text = Product.name;
             lbl.Left = pt.X;
             lbl.Top = pt.Y;
-            lbl.Font = new Font("微软雅黑", 10);
+            lbl.Font = nameFont;
             lbl.ForeColor = Color.Black;
             lbl.Width = 200;
             container.Controls.Add(lbl);
@@ -158,11 +162,11 @@ namespace DeviceDecode.CustomCtrl
                     sz1.Height = 30;
                     var gb = new GroupBox();
                     //配菜：显示配菜选项是几选一
-                    gb.Text = i.name + "(" + i.items.Count + "选" + i.max + ")";
+                    gb.Text = i.name + "(" + (i.items == null ? 0 : i.items.Count) + "选" + i.max + ")";
                     gb.Location = pt;
                     var top = 30;
                     gb.MouseEnter += container_MouseEnter;
-                    i.items.ForEach(v =>
+                    (i.items ?? new List<JQProductSimple>()).ForEach(v =>
                     {
                         //* 加价信息
                         var ppc = "";

@@ -105,6 +105,10 @@ namespace DeviceDecode.Model
         {
             JQProductSimple simple = new JQProductSimple (this.ID,this.ODID,this.NO,this.count,this.soldCount,this.choose,this.name,this.price,
                 this.perUint,this.cataID,this.sellStatus,this.iconURL,this.reserve,this.spell,this.reserveMoney,this.gift,this.remark);
+            simple.gift = this.gift;
+            simple.vipPrice = this.vipPrice;
+            simple.printID = this.printID;
+            simple.isSub = this.isSub;
             if (this.attrs != null) {
                 simple.attrs = new List<JQProductAttrItem>();
                 this.attrs.ForEach(i=>{simple.attrs.Add(i.Clone());});
@@ -165,7 +169,7 @@ namespace DeviceDecode.Model
                     this.optionItems [x].items.ForEach (v => {
                         if(v.count > 0){
                             JQProductSimple vs = v.Clone ();
-                            v.fixedItem = false;
+                            vs.fixedItem = false;
                             subs.Add (vs);
                         }                        
                     });

@@ -163,11 +163,11 @@ namespace DeviceDecode.Services
     class JQUpdateOrderHandle : JQBackgroundHandle
     {
         /// <summary>
-        /// The orderId argument is not stored; orderID stays 0 until set by the caller or filled in
-        /// from the prepare reply.
+        /// orderID starts as the orderId argument; the prepare reply replaces it with the server's ID.
         /// </summary>
         public JQUpdateOrderHandle(int orderId) : base(null)
         {
+            this.orderID = orderId;
             this.indicator = OpValue.ePreppare;
             this.newDeskID = 0;
             this.toTime = 0;
@@ -232,11 +232,11 @@ namespace DeviceDecode.Services
                 }
                 if (self.result.dataObj["createTime"] != null)
                 {
-                    // Epoch midnight converted to local time once, then milliseconds added; e.g. a
-                    // value of 86400000 gives the local equivalent of 1970-01-02 00:00 UTC. The
-                    // zone offset is the one in force in 1970, not at the order's own date.
-                    DateTime time = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["createTime"].ToString()));
+                    // Milliseconds added to the UTC epoch, then converted to local time with the
+                    // zone offset in force at the order's own date; e.g. a value of 86400000 gives
+                    // the local equivalent of 1970-01-02 00:00 UTC.
+                    DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["createTime"].ToString())).ToLocalTime();
                     this.orderTime = newDt;
                 }
 
@@ -256,15 +256,15 @@ namespace DeviceDecode.Services
                 // payTime, so the last one present in the reply wins.
                 if (self.result.dataObj["updateTime"] != null)
                 {
-                    DateTime time = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["updateTime"].ToString()));
+                    DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["updateTime"].ToString())).ToLocalTime();
                     this.orderTime = newDt;
                 }
 
                 if (self.result.dataObj["payTime"] != null)
                 {
-                    DateTime time = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["payTime"].ToString()));
+                    DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                    DateTime newDt = time.AddMilliseconds(long.Parse(self.result.dataObj["payTime"].ToString())).ToLocalTime();
                     this.orderTime = newDt;
                 }
             }

@@ -48,6 +48,11 @@ namespace DeviceDecode.UI
         private JQOrderObj order;
 
         /// <summary>
+        /// The order that a pay submission created in this window while its payment is not done.
+        /// </summary>
+        private String createdOrderNO = null;
+
+        /// <summary>
         /// Nonzero while a pay submission is in flight. During that time scans are ignored, the
         /// request carries noPrint, and completion opens the payment dialog instead of closing.
         /// showDialog resets it to 0.
@@ -83,7 +88,8 @@ namespace DeviceDecode.UI
 
         /// <summary>
         /// A barcode is matched by comparing numbers, not strings, so a scan of "00123" finds a
-        /// product whose NO is "123". If the scan does not parse, value stays 0.
+        /// product whose NO is "123". If the scan does not parse, value stays 0; a product whose NO
+        /// is not a number is passed over.
         /// </summary>
         private void Listener_ScanerEvent(ScanerHook.ScanerCodes codes)
         {
@@ -97,10 +103,10 @@ namespace DeviceDecode.UI
                 return;
             }
 
-            int value = 0;
+            long value = 0;
             try
             {
-                value = int.Parse(result);
+                value = long.Parse(result);
             }catch(Exception e)
             {
 
@@ -110,10 +116,11 @@ namespace DeviceDecode.UI
             // Counts positions in productList, which match ProductListView item indices because
             // one blank item is added per product.
             int productIndex = 0;
+            long no;
 
             foreach(JQProductSimple p in productList)
             {
-                if(p.NO != null && int.Parse(p.NO) == value){
+                if(long.TryParse(p.NO, out no) && no == value){
                     product = p;
                     break;
                 }
@@ -376,7 +383,10 @@ namespace DeviceDecode.UI
                                 MessageBox.Show(response.message);
                             }
                         }
-
+                        else
+                        {
+                            MessageBox.Show(response.message);
+                        }
                     }
                 }
             }catch(Exception e)
@@ -394,6 +404,8 @@ namespace DeviceDecode.UI
 
 
             e.Graphics.DrawString("ccccc"+e.ItemIndex+":"+e.ItemState, font, blackBrush, e.Bounds.Location);
+            font.Dispose();
+            blackBrush.Dispose();
         }
 
         /// <summary>
@@ -446,6 +458,9 @@ namespace DeviceDecode.UI
 
 
             e.Graphics.DrawString(text, font, textBrush, e.Bounds.Location.X, e.Bounds.Location.Y+margin);
+            font.Dispose();
+            fillBrush.Dispose();
+            textBrush.Dispose();
         }
 
         /// <summary>
@@ -511,6 +526,9 @@ namespace DeviceDecode.UI
             rect.Location = new PointF(e.Bounds.Location.X+200, e.Bounds.Location.Y + margin);
             
             e.Graphics.DrawString("￥"+productList[e.ItemIndex].price, font, textBrush, rect);
+            font.Dispose();
+            fillBrush.Dispose();
+            textBrush.Dispose();
 
         }
 
@@ -937,8 +955,10 @@ namespace DeviceDecode.UI
 
 
         /// <summary>
-        /// If the payment dialog returns OK the cart is emptied. toPayment returns to 0 whatever
-        /// the result.
+        /// If the payment dialog returns OK the cart is emptied, and an order that this window
+        /// created is left, so the next submit starts a new one. Otherwise the cart is loaded again
+        /// from the submitted order, so a later submit sends only changes to it. toPayment returns
+        /// to 0 whatever the result.
         /// </summary>
         private void showDialog(JQOrderInfo orderinfo)
         {
@@ -950,7 +970,21 @@ namespace DeviceDecode.UI
 
                 selected.Clear();
                 loadSelected();
-              
+                if (orderNO == createdOrderNO)
+                {
+                    orderNO = null;
+                    order = null;
+                }
+            }
+            else
+            {
+                if (orderNO == null)
+                {
+                    createdOrderNO = orderinfo.orderNO;
+                }
+                orderNO = orderinfo.orderNO;
+                selected.Clear();
+                getOrderObj();
             }
 
             imp.Dispose();
@@ -970,6 +1004,7 @@ namespace DeviceDecode.UI
             {
                 if (handle.response.errorCode != 0)
                 {
+                    toPayment = 0;
                     MessageBox.Show("服务器错误：" + handle.response.message);
                     return;
                 }
@@ -993,6 +1028,7 @@ namespace DeviceDecode.UI
             }
             else
             {
+                toPayment = 0;
                 MessageBox.Show("服务器错误");
                 return;
             }

@@ -155,7 +155,8 @@ namespace DeviceDecode.UI
             }
             else
             {
-                int cpMenu = int.Parse(this.menu.SelectedValue.ToString());
+                // With no categories loaded nothing is selected, which counts as no category chosen.
+                int cpMenu = this.menu.SelectedValue == null ? -1 : int.Parse(this.menu.SelectedValue.ToString());
                 if (cpMenu == -1)
                 {
                     MessageBox.Show("请选择菜类");

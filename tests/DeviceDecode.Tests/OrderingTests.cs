@@ -181,6 +181,15 @@ namespace DeviceDecode.Tests
                     hook.PreFilterMessage(ref m);
                 }
                 Assert.Single(Cart(o));
+
+                // A 13-digit barcode, past the int range, still finds its dish.
+                Menu(o).Single(p => p.name == "可乐").NO = "6901234567892";
+                foreach (char key in "6901234567892\r")
+                {
+                    Message m = Message.Create(o.Handle, 0x0100, (System.IntPtr)key, System.IntPtr.Zero);
+                    hook.PreFilterMessage(ref m);
+                }
+                Assert.Equal("可乐", Cart(o).Last().name);
                 o.Close();
             }
         }
@@ -216,6 +225,19 @@ namespace DeviceDecode.Tests
                 Assert.Equal(DialogResult.Yes, snap.DialogResult);
                 o.Close();
             }
+
+            // With no categories loaded, adding asks for a category.
+            string url = Network.JQNetwork.APIUrl;
+            Network.JQNetwork.APIUrl = "http://127.0.0.1:1/";
+            using (Dialogs dialogs = new Dialogs())
+            using (Snap offline = new Snap())
+            {
+                Network.JQNetwork.APIUrl = url;
+                offline.Show();
+                ((TextBox)TestEnv.Field(offline, "cpName")).Text = "蒜蓉西兰花";
+                TestEnv.Call(offline, "Button1_Click", null, null);
+                Assert.Equal("请选择菜类", dialogs.Messages.Last());
+            }
         }
 
         [Fact]
@@ -240,7 +262,23 @@ namespace DeviceDecode.Tests
                 Assert.Equal(new[] { "配菜多于应选配菜数量", "赠送菜品数量大于要做的菜量" }, dialogs.Messages);
                 Assert.Equal(new[] { 1 }, clicked);
                 Assert.Equal(new[] { 1.0, 0.0 }, set.optionItems[0].items.Select(i => i.count));
+
+                // Rebuilding the panel disposes the controls it drops; a side-dish group without items still shows.
+                Control first = ((Panel)TestEnv.Field(spec, "container")).Controls[0];
+                TestEnv.Call(spec, "present_Click", null, null);
+                Assert.True(first.IsDisposed);
+                spec.SetProduct(new JQProductSimple { name = "空套餐", count = 1, optionItems = new List<JQProductSub> { new JQProductSub { name = "饮料", max = 1 } } });
+                TestEnv.Call(spec, "Submit_Click", null, null);
+                Assert.Equal(new[] { 1, 1 }, clicked);
             }
+        }
+
+        [Fact]
+        public void CloneKeepsEveryPricedField()
+        {
+            JQProductSimple line = new JQProductSimple { ID = 9, ODID = 3, count = 2, price = 0, vipPrice = 1, printID = 4, isSub = 1 };
+            JQProductSimple copy = line.Clone();
+            Assert.Equal(new object[] { 0.0, 1.0, 4, 1 }, new object[] { copy.gift, copy.vipPrice, copy.printID, copy.isSub });
         }
 
         private class SpecCallback : JQOrderingSpecCallback

@@ -89,6 +89,26 @@ namespace DeviceDecode.Tests
             }
             Assert.Equal(0, (int)order["payStatus"]);
             Assert.Equal(2, OrderingTests.Cart(o).Count);
+
+            // Paying again after the cancel pays that same order, not a second one; once it is
+            // paid, the next payment is a new order.
+            for (int pay = 0; pay < 2; pay++)
+            {
+                using (new Dialogs(f =>
+                {
+                    if (!(f is TestForm)) return false;
+                    Click(ButtonOf(f, "确认支付"));
+                    return true;
+                }))
+                {
+                    if (pay == 1)
+                        OrderingTests.DoubleClick(o, "米饭");
+                    TestEnv.Call(o, "payment_Click", null, null);
+                    Application.DoEvents();
+                }
+            }
+            JObject list = JObject.Parse(Model.JQResponse.NewFromJSON(Model.JQRequest.SendToString(90, "{\"pageSize\":5}")).data);
+            Assert.Equal(new[] { "2:1", "14:1" }, list["items"].Select(i => (double)i["saleMoney"] + ":" + i["payStatus"]));
             o.Close();
         }
     }

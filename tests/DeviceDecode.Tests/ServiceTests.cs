@@ -58,7 +58,6 @@ namespace DeviceDecode.Tests
             Assert.Equal(12, byNumber.result.dataObj["items"].Count());
 
             JQUpdateOrderHandle byID = new JQUpdateOrderHandle(1);
-            byID.orderID = 1;
             byID.orderNO = "wrong";
             Run(byID);
             Assert.Equal("大厅4", byID.deskName);
@@ -86,6 +85,9 @@ namespace DeviceDecode.Tests
             JQNetwork.APIUrl = "http://127.0.0.1:1/";
             JQHTTPResult down = JQRequest.SendToJQHTTPResult(86, "{}");
             Assert.StartsWith("服务器异常", down.error);
+            JQNetwork.APIUrl = "https://127.0.0.1:1/";
+            Assert.StartsWith("服务器异常", JQRequest.SendToJQHTTPResult(86, "{}").error);
+            Assert.Equal(System.Net.SecurityProtocolType.Tls12, System.Net.ServicePointManager.SecurityProtocol);
             TestEnv.ResetServer();
         }
     }
