@@ -75,7 +75,9 @@ namespace DeviceDecode.Tests
                 string pdf = Directory.GetFiles(PdfDir).FirstOrDefault(f => !before.Contains(f));
                 if (pdf != null)
                 {
-                    Thread.Sleep(300);
+                    // cups-pdf writes the file while the job runs: read it once its size holds.
+                    for (long size = -1; size != new FileInfo(pdf).Length; Thread.Sleep(300))
+                        size = new FileInfo(pdf).Length;
                     lastPdf = pdf;
                     return Run("pdftotext", layout + " -enc UTF-8 \"" + pdf + "\" -");
                 }
