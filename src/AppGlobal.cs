@@ -27,19 +27,19 @@ namespace DeviceDecode
         };
         public static string GetDateTimeFromUnix(string timeSpan, string type)
         {
-            System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
+            System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Utc);
             // Appending "0000" turns milliseconds into 100 ns ticks: "1500" becomes 15000000
             // ticks, or 1.5 s. The input must be digits only, or long.Parse throws.
             long lTime = long.Parse(timeSpan + "0000");
             System.TimeSpan toNow = new System.TimeSpan(lTime);
-            return startTime.Add(toNow).ToString(type);
+            return startTime.Add(toNow).ToLocalTime().ToString(type);
         }
         public static DateTime GetDateTimeFromUnix(string timeSpan)
         {
-            System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
+            System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Utc);
             long lTime = long.Parse(timeSpan + "0000");
             System.TimeSpan toNow = new System.TimeSpan(lTime);
-            return startTime.Add(toNow);
+            return startTime.Add(toNow).ToLocalTime();
         }
         /// <summary>
         /// The time is rounded to the precision of the format, so "yyyy-MM-dd" gives midnight
@@ -56,9 +56,9 @@ namespace DeviceDecode
             //把输入时间转为Unix 时间戳
 
             System.DateTime inputDT = System.DateTime.ParseExact(times, type, System.Globalization.CultureInfo.CurrentCulture);
-            System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
-            // Ticks divided by 10000 gives milliseconds since the local-time epoch.
-            long t = (inputDT.Ticks - startTime.Ticks) / 10000;   //除10000调整为13位	
+            System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Utc);
+            // Ticks divided by 10000 gives milliseconds since the epoch, taken in UTC.
+            long t = (inputDT.ToUniversalTime().Ticks - startTime.Ticks) / 10000;   //除10000调整为13位	
             return t;
         }
     }
