@@ -3,5 +3,5 @@ namespace DeviceDecode
 	/// <summary>
 	/// Delegate type taking one JQUpdateOrderHandle and returning nothing.
 	/// </summary>
-	internal delegate void testc(DeviceDecode.Services.JQUpdateOrderHandle oo);
+	internal delegate void UpdateOrderCallback(DeviceDecode.Services.JQUpdateOrderHandle handle);
 }

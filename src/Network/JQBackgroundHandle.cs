@@ -7,7 +7,7 @@ namespace DeviceDecode.Network
 {
     internal abstract class JQBackgroundHandle : BackgroundWorker
     {
-        private delegate void MaiUICallback(RunWorkerCompletedEventHandler complete);//创建委托类型
+        private delegate void MainUICallback(RunWorkerCompletedEventHandler complete);//创建委托类型
 
         public bool IsShowWaitingForm = true;
 
@@ -63,7 +63,7 @@ namespace DeviceDecode.Network
         {
             if (MainForm.getInstance().InvokeRequired)
             {
-                MainForm.getInstance().Invoke(new MaiUICallback(this.startAction), complete);
+                MainForm.getInstance().Invoke(new MainUICallback(this.startAction), complete);
                 return;
             }
             startAction(complete);

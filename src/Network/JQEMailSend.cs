@@ -20,7 +20,7 @@ namespace DeviceDecode.Network
         private static string SendName = string.Empty;//发送者姓名
         public static string SendPwd = string.Empty;//发送信箱授权码
 
-        public static bool Cehecking()
+        public static bool Checking()
         {
             if (AcceptAddress.Trim().Length > 0 && SendAddress.Trim().Length > 0 && SendPwd.Trim().Length > 0)
             {
@@ -36,7 +36,7 @@ namespace DeviceDecode.Network
         //本机邮件服务发送
         public void SendMailLocalhost(string message)
         {
-            if (!Cehecking())
+            if (!Checking())
             {
                 return;
             }
@@ -75,7 +75,7 @@ namespace DeviceDecode.Network
 
         public void SendMailLocalhost2(string message)
         {
-            if (!Cehecking())
+            if (!Checking())
             {
                 return;
             }
@@ -115,7 +115,7 @@ namespace DeviceDecode.Network
         //SMTP发送
         public static void SendMailSMTP(string message)
         {
-            if (!Cehecking())
+            if (!Checking())
             {
                 return;
             }
@@ -155,9 +155,9 @@ namespace DeviceDecode.Network
         }
 
         //SSL SMTP发送
-        public static void SendMailSLLSMTP(string message)
+        public static void SendMailSSLSMTP(string message)
         {
-            if (!Cehecking())
+            if (!Checking())
             {
                 Console.WriteLine("false");
                 return;

@@ -25,7 +25,7 @@ namespace DeviceDecode.Network
             try
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(param);
-                string url = APIUrl.ToString();
+                string url = APIUrl;
                 if (url.StartsWith("https", StringComparison.OrdinalIgnoreCase))
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;

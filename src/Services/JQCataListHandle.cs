@@ -41,11 +41,10 @@ namespace DeviceDecode.Services
         protected override void Do_Work(object sender, DoWorkEventArgs e)
         {
             JQCataListHandle worker = (sender as JQCataListHandle);
-            var jsonobj = new JObject();
+            var data = new JObject();
             // The request always asks with cataIndex -1; search and sellStatus are added only when
             // given.
-            jsonobj.Add("cataIndex", -1);
-            var data = jsonobj;
+            data.Add("cataIndex", -1);
             if (Search != null)
             {
                 data.Add("search", Search);
@@ -64,38 +63,38 @@ namespace DeviceDecode.Services
             // the response first.
             if (worker.response.errorCode == 0)
             {
-                DeviceDecode.Model.JQResponseCataList résult = DeviceDecode.Model.JQResponseCataList.NewFromJSON(worker.response.data);
+                DeviceDecode.Model.JQResponseCataList reply = DeviceDecode.Model.JQResponseCataList.NewFromJSON(worker.response.data);
                 CataList = new List<JQCatalogSimple>();
-                for (int i = 0; i < résult.count; i++)
+                for (int i = 0; i < reply.count; i++)
                 {
-                    CataList.Add(résult.items[i]);
+                    CataList.Add(reply.items[i]);
                     // ProductIndex is the first product with this category ID, e.g. products with
                     // cataIDs 3,3,5 give category 5 an index of 2; a category with no products
                     // keeps its default index.
-                    for (int k = 0; k < résult.productCount; k++)
+                    for (int k = 0; k < reply.productCount; k++)
                     {
-                        if (résult.products[k].cataID == résult.items[i].ID)
+                        if (reply.products[k].cataID == reply.items[i].ID)
                         {
-                            résult.items[i].ProductIndex = k;
+                            reply.items[i].ProductIndex = k;
                             break;
                         }
                     }
                 }
                 ProductList = new List<JQProductSimple>();
-                Remarks = résult.productRemarks;
-                for (int j = 0; j < résult.productCount; j++)
+                Remarks = reply.productRemarks;
+                for (int j = 0; j < reply.productCount; j++)
                 {
-                    ProductList.Add(résult.products[j]);
-                    if(résult.productAttrs!=null && résult.productAttrs.Count > 0)
+                    ProductList.Add(reply.products[j]);
+                    if(reply.productAttrs!=null && reply.productAttrs.Count > 0)
                     {
                         // Walking backwards lets matched attributes be removed without skipping
                         // entries, and removal shrinks the list for later products.
-                        for (int k = résult.productAttrs.Count - 1; k >= 0; k--)
+                        for (int k = reply.productAttrs.Count - 1; k >= 0; k--)
                         {
-                            if (résult.products[j].ID == résult.productAttrs[k].productID)
+                            if (reply.products[j].ID == reply.productAttrs[k].productID)
                             {
-                                résult.products[j].AddAttrItem(résult.productAttrs[k]);
-                                résult.productAttrs.RemoveAt(k);
+                                reply.products[j].AddAttrItem(reply.productAttrs[k]);
+                                reply.productAttrs.RemoveAt(k);
                             }
                         }
                     }

@@ -51,8 +51,7 @@ namespace DeviceDecode.Services
             // Token and muuid come from the shared user info at run time, so the handle uses
             // whichever user is signed in when the work starts.
             JQRequest req = new JQRequest(DeviceDecode.Utils.JQSettingInfo.userInfo.token, DeviceDecode.Utils.JQSettingInfo.userInfo.muuid, op, data);
-            string jobj = req.ToString();
-            self.result = JQNetwork.HttpPostData(jobj);
+            self.result = JQNetwork.HttpPostData(req.ToString());
             // result.result is parsed without a null check; response depends on the post returning
             // a result object.
             self.response = JQResponse.NewFromJSON(self.result.result);

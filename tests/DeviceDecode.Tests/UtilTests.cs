@@ -68,7 +68,7 @@ namespace DeviceDecode.Tests
 
             string errLog = Path.Combine(JQSettingInfo.JQCurrentDir, "err.txt");
             File.Delete(errLog);
-            JQEMailSend.SendMailSLLSMTP("SSL错误");
+            JQEMailSend.SendMailSSLSMTP("SSL错误");
             Assert.Contains("SmtpException", File.ReadAllText(errLog));
         }
 
