@@ -90,7 +90,7 @@ namespace DeviceDecode.DataBase
 			return table;
 		}
 
-		public static JQDeskInfo HashtabelToJQDeskInfo(Hashtable table)
+		public static JQDeskInfo HashtableToJQDeskInfo(Hashtable table)
 		{
 			JQDeskInfo info = new JQDeskInfo
 			{
@@ -123,9 +123,9 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 删除一条数据(条件不包含where,有默认返回End)
 		 */
-		public int DeleteOne(string where, bool bl){
+		public int DeleteOne(string where, bool useWhere){
 			string sql = "delete from desk ";
-			if (bl) {
+			if (useWhere) {
 				sql = sql + (where ?? string.Empty);
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(sql);
@@ -136,8 +136,8 @@ namespace DeviceDecode.DataBase
 		 */
 		public int InsertOne(JObject o)
 		{
-			string identifier = string.Format("insert into desk(ID, deskNO, deskName, deskStatus, orderID, orderNO, saleMoney, payStatus, serviceStatus, totalNum, createTime, no) values({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}')", NumberLiteral(o["ID"]), Escape(o["deskNO"]), Escape(o["deskName"]), NumberLiteral(o["deskStatus"]), NumberLiteral(o["orderID"]), Escape(toString(o["orderNO"])), NumberLiteral(o["saleMoney"]), NumberLiteral(o["payStatus"]), NumberLiteral(o["serviceStatus"]), NumberLiteral(o["totalNum"]), NumberLiteral(o["createTime"]), Escape(JQDcbDataUtil.InterceptString(o["deskNO"].ToString(), 4, false)));
-			return SQLiteUitl.CmdExecuteNonQuery(identifier);
+			string sql = string.Format("insert into desk(ID, deskNO, deskName, deskStatus, orderID, orderNO, saleMoney, payStatus, serviceStatus, totalNum, createTime, no) values({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}')", NumberLiteral(o["ID"]), Escape(o["deskNO"]), Escape(o["deskName"]), NumberLiteral(o["deskStatus"]), NumberLiteral(o["orderID"]), Escape(toString(o["orderNO"])), NumberLiteral(o["saleMoney"]), NumberLiteral(o["payStatus"]), NumberLiteral(o["serviceStatus"]), NumberLiteral(o["totalNum"]), NumberLiteral(o["createTime"]), Escape(JQDcbDataUtil.InterceptString(o["deskNO"].ToString(), 4, false)));
+			return SQLiteUitl.CmdExecuteNonQuery(sql);
 		}
 		
 		public string toString(Object o){
@@ -179,13 +179,13 @@ namespace DeviceDecode.DataBase
 			}
 			StringBuilder builder = new StringBuilder();
 			builder.Append("insert into desk(ID, deskNO, deskName, deskStatus, orderID, orderNO, saleMoney, payStatus, serviceStatus, totalNum, createTime, no) values");
-			string str = "({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}'),";
-			string str2 = "({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}')";
+			string rowFormat = "({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}'),";
+			string lastRowFormat = "({0},'{1}','{2}',{3},{4},'{5}',{6},{7},{8},{9},{10},'{11}')";
 			int i = 0;
 			while (i < a.Count)
 			{
-				string str3 = (i < (a.Count - 1)) ? str : str2;
-				builder.Append(string.Format(str3, new object[] { NumberLiteral(a[i]["ID"]), Escape(a[i]["deskNO"]), Escape(a[i]["deskName"]), NumberLiteral(a[i]["deskStatus"]), NumberLiteral(a[i]["orderID"]), Escape(toString(a[i]["orderNO"])), NumberLiteral(a[i]["saleMoney"]), NumberLiteral(a[i]["payStatus"]), NumberLiteral(a[i]["serviceStatus"]), NumberLiteral(a[i]["totalNum"]), NumberLiteral(a[i]["createTime"]), Escape(JQDcbDataUtil.InterceptString(a[i]["deskNO"].ToString(), 4, false)) }));
+				string format = (i < (a.Count - 1)) ? rowFormat : lastRowFormat;
+				builder.Append(string.Format(format, new object[] { NumberLiteral(a[i]["ID"]), Escape(a[i]["deskNO"]), Escape(a[i]["deskName"]), NumberLiteral(a[i]["deskStatus"]), NumberLiteral(a[i]["orderID"]), Escape(toString(a[i]["orderNO"])), NumberLiteral(a[i]["saleMoney"]), NumberLiteral(a[i]["payStatus"]), NumberLiteral(a[i]["serviceStatus"]), NumberLiteral(a[i]["totalNum"]), NumberLiteral(a[i]["createTime"]), Escape(JQDcbDataUtil.InterceptString(a[i]["deskNO"].ToString(), 4, false)) }));
 				i++;
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(builder.ToString());
@@ -194,20 +194,20 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 更新数据(多条件)(set、where参数不能为空)
 		 */
-		public int UpdateOne(string update, string @where)
+		public int UpdateOne(string update, string where)
 		{
-			if (("".Equals(update.Trim()) || @where.Trim().Equals("")))
+			if (("".Equals(update.Trim()) || where.Trim().Equals("")))
 			{
 				return -1;
 			}
-			return SQLiteUitl.CmdExecuteNonQuery(string.Format("update desk set {0} where {1}", update, @where));
+			return SQLiteUitl.CmdExecuteNonQuery(string.Format("update desk set {0} where {1}", update, where));
 		}
 
 		/**
 		 * 查询一条数据的Map
 		 */
-		public Hashtable SelectOneToMap(string sql, bool bl){
-			if (bl) {
+		public Hashtable SelectOneToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from desk {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from desk";
@@ -223,8 +223,8 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 查询每一行的Map放入List
 		 */
-		public List<Hashtable> SelectListToMap(string sql, bool bl){
-			if (bl) {
+		public List<Hashtable> SelectListToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from desk {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from desk";

@@ -84,9 +84,9 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 删除一条数据(条件不包含where,有默认返回End)
 		 */
-		public int DeleteOne(string where, bool bl){
+		public int DeleteOne(string where, bool useWhere){
 			string sql = "delete from employee ";
-			if (bl) {
+			if (useWhere) {
 				sql = sql + (where ?? string.Empty);
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(sql);
@@ -132,13 +132,13 @@ namespace DeviceDecode.DataBase
 			}
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			builder.Append("insert into employee(aId, name, token, no, pwd, dcjNo) values");
-			string str = "({0},'{1}','{2}','{3}','{4}','{5}'),";
-			string str2 = "({0},'{1}','{2}','{3}','{4}','{5}')";
+			string rowFormat = "({0},'{1}','{2}','{3}','{4}','{5}'),";
+			string lastRowFormat = "({0},'{1}','{2}','{3}','{4}','{5}')";
 			int i = 0;
 			while (i < a.Count)
 			{
-				string str3 = (i < (a.Count - 1)) ? str : str2;
-				builder.Append(string.Format(str3, new object[] { NumberLiteral(a[i]["aId"]), Escape(a[i]["name"]), Escape(a[i]["token"]), Escape(a[i]["no"]), Escape(a[i]["pwd"]), Escape(a[i]["dcjNo"]) }));
+				string format = (i < (a.Count - 1)) ? rowFormat : lastRowFormat;
+				builder.Append(string.Format(format, new object[] { NumberLiteral(a[i]["aId"]), Escape(a[i]["name"]), Escape(a[i]["token"]), Escape(a[i]["no"]), Escape(a[i]["pwd"]), Escape(a[i]["dcjNo"]) }));
 				i++;
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(builder.ToString());
@@ -147,21 +147,21 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 更新数据(多条件)(set、where参数不能为空)
 		 */
-		public int UpdateOne(string update, string @where)
+		public int UpdateOne(string update, string where)
 		{
-			if (update.Trim().Equals("") || @where.Trim().Equals(""))
+			if (update.Trim().Equals("") || where.Trim().Equals(""))
 			{
 				return -1;
 			}
-			String sql = string.Format("update employee set {0} where {1}", update, @where);
+			String sql = string.Format("update employee set {0} where {1}", update, where);
 			return SQLiteUitl.CmdExecuteNonQuery(sql);
 		}
 		
 		/**
 		 * 查询一条数据的Map
 		 */
-		public Hashtable SelectOneToMap(string sql, bool bl){
-			if (bl) {
+		public Hashtable SelectOneToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from employee {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from employee";
@@ -177,8 +177,8 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 查询每一行的Map放入List
 		 */
-		public List<Hashtable> SelectListToMap(string sql, bool bl){
-			if (bl) {
+		public List<Hashtable> SelectListToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from employee {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from employee";

@@ -76,8 +76,8 @@ namespace DeviceDecode.DataBase
 		
 		
 		
-		// 把Hashtabel 转化JQCatalogSimple
-		public static JQCatalogSimple HashtabelToJQCatalogSimple(Hashtable table)
+		// 把Hashtable 转化JQCatalogSimple
+		public static JQCatalogSimple HashtableToJQCatalogSimple(Hashtable table)
 		{
 			return new JQCatalogSimple
 			(
@@ -87,7 +87,7 @@ namespace DeviceDecode.DataBase
 			);
 		}
 
-        public static Menu HashtabelToMenu(Hashtable table)
+        public static Menu HashtableToMenu(Hashtable table)
         {
             return new Menu
             {
@@ -109,9 +109,9 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 删除一条数据(条件不包含where,有默认返回End)
 		 */
-		public int DeleteOne(string where, bool bl){
+		public int DeleteOne(string where, bool useWhere){
 			string sql = "delete from menu ";
-			if (bl) {
+			if (useWhere) {
 				sql = sql + (where ?? string.Empty);
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(sql);
@@ -122,8 +122,8 @@ namespace DeviceDecode.DataBase
 		 */
 		public int InsertOne(JObject o)
 		{
-			string identifier = string.Format("insert into menu(ID, name, no) values({0},'{1}','{2}')", NumberLiteral(o["ID"]), Escape(o["name"]), Escape(o["NO"]));
-			return SQLiteUitl.CmdExecuteNonQuery(identifier);
+			string sql = string.Format("insert into menu(ID, name, no) values({0},'{1}','{2}')", NumberLiteral(o["ID"]), Escape(o["name"]), Escape(o["NO"]));
+			return SQLiteUitl.CmdExecuteNonQuery(sql);
 		}
 
 		private static string Escape(object o)
@@ -158,13 +158,13 @@ namespace DeviceDecode.DataBase
 			
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			builder.Append("insert into menu(ID, name, no) values");
-			string str = "({0},'{1}','{2}'),";
-			string str2 = "({0},'{1}','{2}')";
+			string rowFormat = "({0},'{1}','{2}'),";
+			string lastRowFormat = "({0},'{1}','{2}')";
 			int i = 0;
 			while (i < a.Count)
 			{
-				string str3 = (i < (a.Count - 1)) ? str : str2;
-				builder.Append(string.Format(str3, new object[] { NumberLiteral(a[i]["ID"]), Escape(a[i]["name"]), Escape(a[i]["NO"])}));
+				string format = (i < (a.Count - 1)) ? rowFormat : lastRowFormat;
+				builder.Append(string.Format(format, new object[] { NumberLiteral(a[i]["ID"]), Escape(a[i]["name"]), Escape(a[i]["NO"])}));
 				i++;
 			}
 			return SQLiteUitl.CmdExecuteNonQuery(builder.ToString());
@@ -173,20 +173,20 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 更新数据(多条件)(set、where参数不能为空)
 		 */
-		public int UpdateOne(string update, string @where)
+		public int UpdateOne(string update, string where)
 		{
-			if (("".Equals(update.Trim()) || @where.Trim().Equals("")))
+			if (("".Equals(update.Trim()) || where.Trim().Equals("")))
 			{
 				return -1;
 			}
-			return SQLiteUitl.CmdExecuteNonQuery(string.Format("update menu set {0} where {1}", update, @where));
+			return SQLiteUitl.CmdExecuteNonQuery(string.Format("update menu set {0} where {1}", update, where));
 		}
 		
 		/**
 		 * 查询一条数据的Map
 		 */
-		public Hashtable SelectOneToMap(string sql, bool bl){
-			if (bl) {
+		public Hashtable SelectOneToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from menu {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from menu";
@@ -202,8 +202,8 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 查询每一行的Map放入List
 		 */
-		public List<Hashtable> SelectListToMap(string sql, bool bl){
-			if (bl) {
+		public List<Hashtable> SelectListToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from menu {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from menu";

@@ -70,8 +70,8 @@ namespace DeviceDecode.DataBase
 			};
 		}
 
-		// 把Hashtabel 转化JQProductAttrItem
-		public static JQProductAttrItem HashtabelToJQProductAttrItem(Hashtable table)
+		// 把Hashtable 转化JQProductAttrItem
+		public static JQProductAttrItem HashtableToJQProductAttrItem(Hashtable table)
 		{
 			return new JQProductAttrItem
 			{
@@ -114,8 +114,8 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 查询每一行的Map放入List
 		 */
-		public List<Hashtable> SelectListToMap(string sql, bool bl){
-			if (bl) {
+		public List<Hashtable> SelectListToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from productattr {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from productattr";

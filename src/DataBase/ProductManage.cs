@@ -72,8 +72,8 @@ namespace DeviceDecode.DataBase
 			};
 		}
 
-		// 把Hashtabel 转化JQProductSimple
-		public static JQProductSimple HashtabelToJQProductSimple(Hashtable table)
+		// 把Hashtable 转化JQProductSimple
+		public static JQProductSimple HashtableToJQProductSimple(Hashtable table)
 		{
 			return new JQProductSimple
 			{
@@ -120,8 +120,8 @@ namespace DeviceDecode.DataBase
 		/**
 		 * 查询每一行的Map放入List
 		 */
-		public List<Hashtable> SelectListToMap(string sql, bool bl){
-			if (bl) {
+		public List<Hashtable> SelectListToMap(string sql, bool useWhere){
+			if (useWhere) {
 				sql = string.Format("select * from product {0}", sql ?? string.Empty);
 			} else {
 				sql = "select * from product";

@@ -1489,7 +1489,7 @@ namespace DeviceDecode.UI
 
             foreach (Hashtable h in cataList)
             {
-                catas.Add(MenuManage.HashtabelToJQCatalogSimple(h));
+                catas.Add(MenuManage.HashtableToJQCatalogSimple(h));
                 
             }
 
@@ -1521,7 +1521,7 @@ namespace DeviceDecode.UI
 
             foreach (Hashtable h in productList)
             {
-                JQProductSimple p = ProductManage.HashtabelToJQProductSimple(h);
+                JQProductSimple p = ProductManage.HashtableToJQProductSimple(h);
 
                 if (p.sellStatus == 1)
                 {
@@ -1531,7 +1531,7 @@ namespace DeviceDecode.UI
 
                     foreach (Hashtable ah in attrList)
                     {
-                        p.AddAttrItem(ProductAttrManage.HashtabelToJQProductAttrItem(ah));
+                        p.AddAttrItem(ProductAttrManage.HashtableToJQProductAttrItem(ah));
                     }
 
                     proudcts.Add(p);
