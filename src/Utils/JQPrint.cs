@@ -93,7 +93,7 @@ namespace DeviceDecode.Utils
         /// Checkout bill. This variant always prints the paid, change, discount and total block,
         /// even when the order has no payments.
         /// </summary>
-        public static void GetPrintStrTest(object sender, PrintPageEventArgs e)
+        public static void GetPrintStrCheckout(object sender, PrintPageEventArgs e)
         {
             //结账单
             int top = 0;
@@ -110,11 +110,11 @@ namespace DeviceDecode.Utils
             // as a guest room with its stay and checkout times.
             if (printDocumentChild.print.cps != null && printDocumentChild.print.cps.Count > 0)
             {
-                top = CpListInfo1(top, layout, printDocumentChild);
+                top = CpListInfo(top, layout, printDocumentChild);
             }
             else
             {
-                top = CpListInfo2(top, layout, printDocumentChild);
+                top = RoomInfo(top, layout, printDocumentChild);
             }
 
 
@@ -185,10 +185,10 @@ namespace DeviceDecode.Utils
         }
 
         /// <summary>
-        /// Same checkout bill as GetPrintStrTest, except that the whole paid/total block is printed
+        /// Same checkout bill as GetPrintStrCheckout, except that the whole paid/total block is printed
         /// only when payments exist, and the cash drawer is never opened.
         /// </summary>
-        public static void GetPrintStrTest2(object sender, PrintPageEventArgs e)
+        public static void GetPrintStrCheckoutNoDrawer(object sender, PrintPageEventArgs e)
         {
             //结账单
             int top = 0;
@@ -203,11 +203,11 @@ namespace DeviceDecode.Utils
 
             if (printDocumentChild.print.cps != null && printDocumentChild.print.cps.Count > 0)
             {
-                top = CpListInfo1(top, layout, printDocumentChild);
+                top = CpListInfo(top, layout, printDocumentChild);
             }
             else
             {
-                top = CpListInfo2(top, layout, printDocumentChild);
+                top = RoomInfo(top, layout, printDocumentChild);
             }
 
             // The inner payments check below repeats this one and is always true inside this
@@ -283,11 +283,11 @@ namespace DeviceDecode.Utils
             top = OrderInfo(top, layout, printDocumentChild, false,"c");
             if (printDocumentChild.print.cps != null && printDocumentChild.print.cps.Count > 0)
             {
-                top = CpListInfo1(top, layout, printDocumentChild);
+                top = CpListInfo(top, layout, printDocumentChild);
             }
             else
             {
-                top = CpListInfo2(top, layout, printDocumentChild);
+                top = RoomInfo(top, layout, printDocumentChild);
             }
 
 
@@ -364,10 +364,8 @@ namespace DeviceDecode.Utils
             top += layout.AddSeperator(0, top);
 
             string cpName = "名称";
-            string cpCont;
-            string cpPrice;
-            cpCont = "数量";
-            cpPrice = "单价";
+            string cpCont = "数量";
+            string cpPrice = "单价";
             // Header row. Only the height of the name cell moves top, so the three cells share one
             // row.
             int topFlag = layout.AddNormalLine(0, top, cpName);
@@ -515,7 +513,7 @@ namespace DeviceDecode.Utils
         /// Single-dish refund slip, laid out like GetPrintStr but with a refund title and the short
         /// header.
         /// </summary>
-        public static void GetPrintStrRefund2(object sender, PrintPageEventArgs e)
+        public static void GetPrintStrRefundOne(object sender, PrintPageEventArgs e)
         {
             //退菜打印
             int top = 0;
@@ -960,9 +958,8 @@ namespace DeviceDecode.Utils
 
                 top += layout.AddSeperator(0, top);
                 //已付金额 
-                String strPayTtypeName = printDocumentChild.orderInfo.payTypeName;
                 top += layout.AddNormalLine(0, top, "退款金额: ￥" + printDocumentChild.orderInfo.refundMoney);
-                topFlag = layout.AddNormalLine(0, top, "支付方式: " + strPayTtypeName);
+                topFlag = layout.AddNormalLine(0, top, "支付方式: " + printDocumentChild.orderInfo.payTypeName);
 
                 // Amounts are compared as double values parsed from their strings. If total minus
                 // paid is negative and there is a per-dish discount, the discount reads 0.
@@ -1012,13 +1009,13 @@ namespace DeviceDecode.Utils
         }
 
         /// <summary>
-        /// Order header. bl adds a leading separator. The tag in xuhao is printed after the
+        /// Order header. withSeparator adds a leading separator. The tag in xuhao is printed after the
         /// sequence number and names the kind of ticket. Returns the new absolute top.
         /// </summary>
-        private static int OrderInfo(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild, bool bl,String xuhao)
+        private static int OrderInfo(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild, bool withSeparator,String xuhao)
         {
 
-            if (bl)
+            if (withSeparator)
             {
                 top += pl.AddSeperator(0, top);
             }
@@ -1087,10 +1084,10 @@ namespace DeviceDecode.Utils
         /// Short header with only the table or room line and the time. Without a dish list it reads
         /// as a room, because cp2 is not checked here.
         /// </summary>
-        private static int OrderInfoSimple(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild, bool bl, String xuhao)
+        private static int OrderInfoSimple(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild, bool withSeparator, String xuhao)
         {
 
-            if (bl)
+            if (withSeparator)
             {
                 top += pl.AddSeperator(0, top);
             }
@@ -1156,9 +1153,9 @@ namespace DeviceDecode.Utils
         /// Store footer read from the global JQSettingInfo.userInfo, which must be set before
         /// printing.
         /// </summary>
-        private static int StoreInfo(int top, JQPrintLayout pl,bool bl)
+        private static int StoreInfo(int top, JQPrintLayout pl,bool withSeparator)
         {
-            if (bl)
+            if (withSeparator)
             {
                 top += pl.AddSeperator(0, top);
             }
@@ -1186,7 +1183,7 @@ namespace DeviceDecode.Utils
         /// Restaurant dish table with four columns (name, quantity, price, subtotal), then fees,
         /// total, member price and remark. Returns the new absolute top.
         /// </summary>
-        private static int CpListInfo1(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild)
+        private static int CpListInfo(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild)
         {
             top += pl.AddSeperator(0, top);
 
@@ -1370,7 +1367,7 @@ namespace DeviceDecode.Utils
             return top;
         }
 
-        private static int CpListInfo2(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild)
+        private static int RoomInfo(int top, JQPrintLayout pl, PrintDocumentChild printDocumentChild)
         {
             // Guest-room block. Stay and checkout times are Unix values turned into text by
             // AppGlobal with the given pattern.

@@ -114,14 +114,14 @@ namespace DeviceDecode.Tests
             doc.information = "结账单";
             doc.print.isPay = 1;
             PPDriver.LastPrinter = null;
-            string text = Print(doc, JQPrint.GetPrintStrTest);
+            string text = Print(doc, JQPrint.GetPrintStrCheckout);
             Has(text, "结账单", "桌台: 大厅1", "单号: " + order["orderNO"], "人数: 3", "水煮鱼(大份)", "116.00", "商务套餐", "米饭",
                 "合计: ￥181", "已付金额: ￥200", "找零: ￥19", "支付方式: 现金", "支付号: P" + order["orderNO"], "备注: 靠窗", "谢谢惠顾");
             Assert.Equal("PDF", PPDriver.LastPrinter);
             Assert.Equal(new[] { 27, 112, 0, 128, 128 }, PPDriver.LastCommand);
 
             PPDriver.LastPrinter = null;
-            Has(Print(Slip(order), JQPrint.GetPrintStrTest2), "支付方式: 现金", "合计: ￥181");
+            Has(Print(Slip(order), JQPrint.GetPrintStrCheckoutNoDrawer), "支付方式: 现金", "合计: ￥181");
             Has(Print(Slip(order), JQPrint.drawAgainPrint), "序号: " + order["ordinal"] + " c", "支付方式: 现金");
             Has(Print(Slip(order), JQPrint.GetPrintAutoPay), "序号: " + order["ordinal"] + " y", "水煮鱼");
             Assert.Null(PPDriver.LastPrinter);
@@ -140,7 +140,7 @@ namespace DeviceDecode.Tests
             refund2.print.cp2 = refund2.print.cps[0];
             refund2.print.cp2.count = 0;
             refund2.print.cp2.flag = -1;
-            Has(Print(refund2, JQPrint.GetPrintStrRefund2), "退菜", "水煮鱼(大份)(退)", "全退");
+            Has(Print(refund2, JQPrint.GetPrintStrRefundOne), "退菜", "水煮鱼(大份)(退)", "全退");
 
             PrintDocumentChild refund = Slip(order);
             refund.print.cpsRefund = refund.print.cps;
@@ -168,7 +168,7 @@ namespace DeviceDecode.Tests
             doc.orderInfo.roomMoney = 20;
             doc.orderInfo.discountInfo = new List<JQDiscountInfo> {
                 new JQDiscountInfo { name = "会员卡", cardNO = "8888", type = 4, money = 5 }, new JQDiscountInfo { name = "满减", type = 1, money = 3 } };
-            string text = Print(doc, JQPrint.GetPrintStrTest2);
+            string text = Print(doc, JQPrint.GetPrintStrCheckoutNoDrawer);
             Has(text, "水煮鱼(大份)(退)", "全退", "商务套餐(退)", "品项费：", "151.00", "服务费：", "包房/包桌费：", "优惠信息", "会员卡(8888)", "满减");
             string[] rows = text.Split('\n');
             Assert.DoesNotContain(rows, r => r.Contains("会员卡(8888)") && r.Contains("5.00元"));
