@@ -49,13 +49,11 @@ namespace DeviceDecode.Utils
         {
             StringBuilder sb = new StringBuilder();
             int len = 0;
-            int cc = 0;
             foreach (char c in str)
             {
                 if (IsChinese(c.ToString()))
                 {
                     len += 2;
-                    cc++;
                 }
                 else
                 {
@@ -84,13 +82,11 @@ namespace DeviceDecode.Utils
             StringBuilder sb = new StringBuilder();
 
             int len = 0;
-            int cc = 0;
             foreach (char c in str)
             {
                 if (IsChinese(c.ToString()))
                 {
                     len += 2;
-                    cc++;
                 }
                 else
                 {
@@ -148,9 +144,9 @@ namespace DeviceDecode.Utils
         /// </summary>
         /// <param name="str">要截取的字</param>
         /// <param name="size">要截取长度,汉字算2个字节长度</param>
-        /// <param name="bl">true:从前截取 false:从后截取</param>
+        /// <param name="fromFront">true:从前截取 false:从后截取</param>
         /// <returns></returns>
-        public static String InterceptString(String str, int size, bool bl)
+        public static String InterceptString(String str, int size, bool fromFront)
         {
             int count = 0;
 
@@ -170,7 +166,7 @@ namespace DeviceDecode.Utils
             }
 
             count = 0;
-            if (bl)
+            if (fromFront)
             {
                 StringBuilder sb = new StringBuilder();
                 foreach (char c in str)

@@ -73,10 +73,10 @@ namespace DeviceDecode.Utils
             lbl.Font = fontL;            
             lbl.ForeColor = Color.Black;
             lbl.Top = (int) (top*ratio);
-            SizeF sf = graphics.MeasureString(text, fontL, 500, this.sf);
+            SizeF size = graphics.MeasureString(text, fontL, 500, this.sf);
 
             pane.Controls.Add(lbl);
-            lbl.Height = (int) Math.Ceiling(sf.Height);
+            lbl.Height = (int) Math.Ceiling(size.Height);
 
             return (int)(lbl.Height/ratio);
         }
@@ -95,11 +95,11 @@ namespace DeviceDecode.Utils
             lbl.Font = fontL;
             lbl.ForeColor = Color.Black;
             lbl.Top = (int)(top * ratio);
-            SizeF sf = graphics.MeasureString(text, fontL, 1000, this.sf);
+            SizeF size = graphics.MeasureString(text, fontL, 1000, this.sf);
 
             pane.Controls.Add(lbl);
-            lbl.Width = (int)Math.Ceiling(sf.Width);
-            lbl.Height = (int)Math.Ceiling(sf.Height);
+            lbl.Width = (int)Math.Ceiling(size.Width);
+            lbl.Height = (int)Math.Ceiling(size.Height);
 
             return (int)(lbl.Height / ratio);
         }
@@ -138,10 +138,10 @@ namespace DeviceDecode.Utils
             lbl.Font = fontB;
             lbl.ForeColor = Color.Black;
             lbl.Top = (int) (top*ratio);
-            SizeF sf = graphics.MeasureString(text, fontB, 500, this.sf);
+            SizeF size = graphics.MeasureString(text, fontB, 500, this.sf);
 
             pane.Controls.Add(lbl);
-            lbl.Height = (int) Math.Ceiling(sf.Height);
+            lbl.Height = (int) Math.Ceiling(size.Height);
 
             return (int)(lbl.Height / ratio);
         }
@@ -154,13 +154,13 @@ namespace DeviceDecode.Utils
             lbl.Font = fontD;
             lbl.ForeColor = Color.Black;
             lbl.Top = (int) (top*ratio);
-            SizeF sf = graphics.MeasureString(text, fontD, 500, this.sf);
+            SizeF size = graphics.MeasureString(text, fontD, 500, this.sf);
 
             pane.Controls.Add(lbl);
-            lbl.Height = (int) Math.Ceiling(sf.Height);
+            lbl.Height = (int) Math.Ceiling(size.Height);
 
             if (left == 0)
-                AddNormalLine(top - (int)Math.Ceiling(sf.Height) / 3, "▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁");
+                AddNormalLine(top - (int)Math.Ceiling(size.Height) / 3, "▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁▁");
 
             return (int)(lbl.Height / ratio);
         }

@@ -14,9 +14,7 @@ namespace DeviceDecode.Utils
             {
                 return new JQBoldPrintLayout(pane, dpiX / 576f);
             }
-            JQPrintLayout jq = new JQPrintLayout(pane, dpiX / 576f);
-
-            return jq;
+            return new JQPrintLayout(pane, dpiX / 576f);
         }
 
         /// <summary>

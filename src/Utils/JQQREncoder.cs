@@ -18,16 +18,15 @@ namespace DeviceDecode.Utils
         /// <returns>图片</returns>
         public static Bitmap code(string msg,int version, int pixel, string icon_path,int icon_size,int icon_border,bool white_edge)
         {
-            Bitmap bt;
             QRCodeGenerator qrGenerator = new QRCodeGenerator();
-            QRCodeData q = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true,true,QRCodeGenerator.EciMode.Utf8,version);
-            QRCode qrcode = new QRCode(q);
-            Bitmap map = new Bitmap(icon_path);
-            bt = qrcode.GetGraphic(pixel, Color.Black, Color.White, map, icon_size, icon_border, white_edge);
-            map.Dispose();
+            QRCodeData qrCodeData = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true,true,QRCodeGenerator.EciMode.Utf8,version);
+            QRCode qrcode = new QRCode(qrCodeData);
+            Bitmap icon = new Bitmap(icon_path);
+            Bitmap bitmap = qrcode.GetGraphic(pixel, Color.Black, Color.White, icon, icon_size, icon_border, white_edge);
+            icon.Dispose();
             qrGenerator.Dispose();
             qrcode.Dispose();
-            return bt;
+            return bitmap;
         }
 
         /// <summary>
@@ -42,16 +41,13 @@ namespace DeviceDecode.Utils
         /// <returns>图片</returns>
         public static Bitmap code(string msg, int version, int pixel, int icon_size, int icon_border, bool white_edge)
         {
-
-            Bitmap bt;
             QRCodeGenerator qrGenerator = new QRCodeGenerator();
-            QRCodeData q = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true, true, QRCodeGenerator.EciMode.Utf8, version);
-            QRCode qrcode = new QRCode(q);
-            Bitmap map = null;
-            bt = qrcode.GetGraphic(pixel, Color.Black, Color.White, map, icon_size, icon_border, white_edge);
+            QRCodeData qrCodeData = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true, true, QRCodeGenerator.EciMode.Utf8, version);
+            QRCode qrcode = new QRCode(qrCodeData);
+            Bitmap bitmap = qrcode.GetGraphic(pixel, Color.Black, Color.White, null, icon_size, icon_border, white_edge);
             qrGenerator.Dispose();
             qrcode.Dispose();
-            return bt;
+            return bitmap;
         }
 
         /// <summary>
@@ -61,14 +57,13 @@ namespace DeviceDecode.Utils
         /// <returns>图片</returns>
         public static Bitmap code(string msg)
         {
-            Bitmap bt;
             QRCodeGenerator qrGenerator = new QRCodeGenerator();
-            QRCodeData q = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true, true, QRCodeGenerator.EciMode.Utf8,-1);
-            QRCode qrcode = new QRCode(q);
-            bt = qrcode.GetGraphic(7, Color.Black, Color.White,null,15,6,true);
+            QRCodeData qrCodeData = qrGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.M, true, true, QRCodeGenerator.EciMode.Utf8,-1);
+            QRCode qrcode = new QRCode(qrCodeData);
+            Bitmap bitmap = qrcode.GetGraphic(7, Color.Black, Color.White,null,15,6,true);
             qrGenerator.Dispose();
             qrcode.Dispose();
-            return bt;
+            return bitmap;
         }
     }
 }

@@ -114,17 +114,17 @@ namespace DeviceDecode.Utils
         {
             SettingManage setManage = new SettingManage();
             JObject json = setManage.SelectOneToJObject();
-            int tempInt = 0;
+            int storedVersion = 0;
             if (json["DataBaseVersion"] != null)
             {
                 try
                 {
-                    tempInt = int.Parse(json["DataBaseVersion"].ToString());
+                    storedVersion = int.Parse(json["DataBaseVersion"].ToString());
                 }
                 catch { }
             }
 
-            if (tempInt < DataBaseVersion)
+            if (storedVersion < DataBaseVersion)
             {
                 if (ProductManage.Exist())
                 {

@@ -15,46 +15,44 @@ namespace DeviceDecode.Utils
 
         public static void SpeakThread(object obj)
         {
+            JQTTSSpeak jqtts = obj as JQTTSSpeak;
+            SpeechSynthesizer synthesizer = new SpeechSynthesizer();
+            try
             {
-                JQTTSSpeak jqtts = obj as JQTTSSpeak;
-                SpeechSynthesizer sss = new SpeechSynthesizer();
+                string os = JQSysInfo.GetSystem();
                 try
                 {
-                    string os = JQSysInfo.GetSystem();
-                    try
+                    if (os.Equals("Windows8.OrWindows8.1") || os.Equals("Windows10") || os.Equals("Windows2012"))
                     {
-                        if (os.Equals("Windows8.OrWindows8.1") || os.Equals("Windows10") || os.Equals("Windows2012"))
-                        {
-                            sss.SelectVoice("Microsoft Huihui Desktop");
-                        }
-                        else
-                        {
-                            sss.SelectVoice("Microsoft Lili");
-                        }
+                        synthesizer.SelectVoice("Microsoft Huihui Desktop");
                     }
-                    catch (ArgumentException)
+                    else
                     {
-                        // 未安装该语音时用默认语音
+                        synthesizer.SelectVoice("Microsoft Lili");
                     }
-                    sss.Volume = 99;
-                    sss.Speak(jqtts.info);
-                    jqtts = null;
                 }
-                catch(Exception e)
+                catch (ArgumentException)
                 {
-                    JQSysInfo.WriteLog("eeee" + e.Message);
+                    // 未安装该语音时用默认语音
                 }
-                if (sss != null)
-                {
-                    sss.SpeakAsyncCancelAll();
-                    sss.Dispose();
-                    sss = null;
-                }
-
+                synthesizer.Volume = 99;
+                synthesizer.Speak(jqtts.info);
                 jqtts = null;
-
-                GC.Collect();
             }
+            catch(Exception e)
+            {
+                JQSysInfo.WriteLog("eeee" + e.Message);
+            }
+            if (synthesizer != null)
+            {
+                synthesizer.SpeakAsyncCancelAll();
+                synthesizer.Dispose();
+                synthesizer = null;
+            }
+
+            jqtts = null;
+
+            GC.Collect();
         }
 
         /// <summary>
