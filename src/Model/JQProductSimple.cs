@@ -116,8 +116,7 @@ namespace DeviceDecode.Model
             //sub
             simple.fixedItem = this.fixedItem;
             if (this.subItems != null) {
-                List<JQProductSimple> subs = null;
-                subs = new List<JQProductSimple>();
+                List<JQProductSimple> subs = new List<JQProductSimple>();
                 this.subItems.ForEach(i => {
                     JQProductSimple addS = i.Clone();
                     subs.Add(addS);

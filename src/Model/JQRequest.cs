@@ -82,14 +82,14 @@ namespace DeviceDecode.Model
 
         public static JQHTTPResult Send(string request)
         {
-            JQHTTPResult resul = JQNetwork.HttpPostData(request);
+            JQHTTPResult result = JQNetwork.HttpPostData(request);
             num ++;
             if (num > 10)
             {
                 LogInfo.Clear();
                 num = 0;
             }
-            return resul;
+            return result;
         }
     }
 }

@@ -19,8 +19,8 @@ namespace DeviceDecode.Model
             {
                 this.attrs = new List<JQOrderingAttrItem>();
             }
-            JQOrderingAttrItem arrt = new JQOrderingAttrItem(ID);
-            this.attrs.Add(arrt);
+            JQOrderingAttrItem attr = new JQOrderingAttrItem(ID);
+            this.attrs.Add(attr);
         }
 
         public void addSubItem(int ID, double count)
