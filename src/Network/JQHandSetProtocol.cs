@@ -14,21 +14,21 @@ namespace DeviceDecode.Network
         {
             try
             {
-                string temppath = string.Format("{0}{1}{2}.TXT", JQSettingInfo.WX40TXTPath, NameHeader, NameTail);
+                string path = string.Format("{0}{1}{2}.TXT", JQSettingInfo.WX40TXTPath, NameHeader, NameTail);
 
-                List<string> TempStr = new List<string>();
+                List<string> lines = new List<string>();
 
-                using (StreamReader sr = new StreamReader(temppath, Encoding.Default))
+                using (StreamReader sr = new StreamReader(path, Encoding.Default))
                 {
                     string line;
                     while ((line = sr.ReadLine()) != null)
                     {
-                        TempStr.Add(line);
+                        lines.Add(line);
                     }
                     sr.Close();
                     sr.Dispose();
                 }
-                return TempStr;
+                return lines;
             }
             catch (Exception E)
             {
@@ -42,8 +42,8 @@ namespace DeviceDecode.Network
         {
             try
             {
-                string temppath = string.Format("{0}{1}{2}.TXT", JQSettingInfo.WX40TXTPath, NameHeader, NameTail);
-                using (StreamWriter sw = new StreamWriter(temppath, false, Encoding.Default))
+                string path = string.Format("{0}{1}{2}.TXT", JQSettingInfo.WX40TXTPath, NameHeader, NameTail);
+                using (StreamWriter sw = new StreamWriter(path, false, Encoding.Default))
                 {
                     foreach (string s in Content)
                     {

@@ -22,19 +22,19 @@ namespace DeviceDecode.Services
             // and op 48 but no muuid.
             Thread.Sleep(1);
 
-            var all = new JObject();
-            all.Add("seq", 0);
-            all.Add("ver", 0);
-            all.Add("op", 48);
-            all.Add("token", JQSettingInfo.userInfo.token);
-            var data2 = new JObject();
+            var request = new JObject();
+            request.Add("seq", 0);
+            request.Add("ver", 0);
+            request.Add("op", 48);
+            request.Add("token", JQSettingInfo.userInfo.token);
+            var data = new JObject();
             // The page size comes from the configured desk number, so one request is sized to load
             // all tables at once.
-            data2.Add("pageSize", JQSettingInfo.DeskNumber);
-            data2.Add("totalCount", 1);
-            all.Add("data", data2.ToString());
+            data.Add("pageSize", JQSettingInfo.DeskNumber);
+            data.Add("totalCount", 1);
+            request.Add("data", data.ToString());
             // Only the raw result is stored here; no response is parsed from it.
-            worker.result = DeviceDecode.Network.JQNetwork.HttpPostData(all.ToString());
+            worker.result = DeviceDecode.Network.JQNetwork.HttpPostData(request.ToString());
         }
     }
 }
