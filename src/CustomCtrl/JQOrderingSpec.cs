@@ -117,8 +117,7 @@ namespace DeviceDecode.CustomCtrl
                         gb.Controls.Add(rbt);
                         top += 30;
 
-                        Size sz1;
-                        sz1 = new Size();
+                        Size sz1 = new Size();
                         sz1.Width = 140;
                         sz1.Height = 30;
                         rbt.Size = sz1;
@@ -133,7 +132,7 @@ namespace DeviceDecode.CustomCtrl
 
                         rbt.Enabled = canSelect;
                         rbt.Tag = accessoryAttrs[indexAccessoryAttr].ID;
-                        rbt.Click += Bb_Click;
+                        rbt.Click += Attr_Click;
 
                     }
                 }
@@ -156,8 +155,7 @@ namespace DeviceDecode.CustomCtrl
             {//配菜：配菜有的选项信息
                 Product.optionItems.ForEach(i =>
                 {
-                    Size sz1;
-                    sz1 = new Size();
+                    Size sz1 = new Size();
                     sz1.Width = 180;
                     sz1.Height = 30;
                     var gb = new GroupBox();
@@ -180,22 +178,21 @@ namespace DeviceDecode.CustomCtrl
                         cb.Location = new System.Drawing.Point(5, top);
                         gb.Controls.Add(cb);
 
-                        TextBox customerinfo = new TextBox();
-                        customerinfo.Name = "presentText";
-                        customerinfo.Size = new Size(25, 18);
-                        customerinfo.Left = 148;
-                        customerinfo.Top = top+5;
-                        customerinfo.AutoSize = false;
-                        customerinfo.Multiline = false;
+                        TextBox itemCount = new TextBox();
+                        itemCount.Name = "presentText";
+                        itemCount.Size = new Size(25, 18);
+                        itemCount.Left = 148;
+                        itemCount.Top = top+5;
+                        itemCount.AutoSize = false;
+                        itemCount.Multiline = false;
                         // The default update mode writes v.count only when the box is validated,
                         // e.g. on leaving it.
-                        customerinfo.DataBindings.Add("Text", v, "count");
-                        gb.Controls.Add(customerinfo);
+                        itemCount.DataBindings.Add("Text", v, "count");
+                        gb.Controls.Add(itemCount);
 
                         top += 30;
 
-                        Size sz2;
-                        sz2 = new Size();
+                        Size sz2 = new Size();
                         sz2.Width = 140;
                         sz2.Height = 30;
                         cb.Size = sz2;
@@ -236,8 +233,7 @@ namespace DeviceDecode.CustomCtrl
                     lbl3.Location = new System.Drawing.Point(5, top);
                     gb.Controls.Add(lbl3);
 
-                    Size sz2;
-                    sz2 = new Size();
+                    Size sz2 = new Size();
                     sz2.Width = 140;
                     sz2.Height = 30;
                     lbl3.Size = sz2;
@@ -282,7 +278,7 @@ namespace DeviceDecode.CustomCtrl
         /// Only radio buttons (attributes) report through the callback. Side-dish check boxes have
         /// no click handler.
         /// </summary>
-        private void Bb_Click(object sender, EventArgs e)
+        private void Attr_Click(object sender, EventArgs e)
         {
             var rb = sender as RadioButton;
             if (rb != null)

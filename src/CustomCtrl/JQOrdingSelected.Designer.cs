@@ -30,7 +30,7 @@ namespace DeviceDecode.CustomCtrl
         {
             this.ProductName = new System.Windows.Forms.Label();
             this.Count = new System.Windows.Forms.Label();
-            this.Plus = new System.Windows.Forms.Button();
+            this.Minus = new System.Windows.Forms.Button();
             this.Add = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -53,15 +53,15 @@ namespace DeviceDecode.CustomCtrl
             this.Count.Text = "12";
             this.Count.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // Plus
+            // Minus
             // 
-            this.Plus.Location = new System.Drawing.Point(167, 6);
-            this.Plus.Name = "Plus";
-            this.Plus.Size = new System.Drawing.Size(31, 23);
-            this.Plus.TabIndex = 2;
-            this.Plus.Text = "-";
-            this.Plus.UseVisualStyleBackColor = true;
-            this.Plus.Click += new System.EventHandler(this.Plus_Click);
+            this.Minus.Location = new System.Drawing.Point(167, 6);
+            this.Minus.Name = "Minus";
+            this.Minus.Size = new System.Drawing.Size(31, 23);
+            this.Minus.TabIndex = 2;
+            this.Minus.Text = "-";
+            this.Minus.UseVisualStyleBackColor = true;
+            this.Minus.Click += new System.EventHandler(this.Minus_Click);
             // 
             // Add
             // 
@@ -79,7 +79,7 @@ namespace DeviceDecode.CustomCtrl
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.SystemColors.ActiveCaption;
             this.Controls.Add(this.Add);
-            this.Controls.Add(this.Plus);
+            this.Controls.Add(this.Minus);
             this.Controls.Add(this.Count);
             this.Controls.Add(this.ProductName);
             this.Name = "JQOrdingSelected";
@@ -93,7 +93,7 @@ namespace DeviceDecode.CustomCtrl
 
         private System.Windows.Forms.Label ProductName;
         private System.Windows.Forms.Label Count;
-        private System.Windows.Forms.Button Plus;
+        private System.Windows.Forms.Button Minus;
         private System.Windows.Forms.Button Add;
     }
 }

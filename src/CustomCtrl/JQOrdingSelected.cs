@@ -52,15 +52,15 @@ namespace DeviceDecode.CustomCtrl
             Count.Text = item.count + "";           //菜名数量
             if (item.attrs != null && item.attrs.Count > 0)
             {
-                string temp = "";
+                string attrNames = "";
                 this.item.attrs.ForEach(i =>
                 {
-                    temp += i.name + ",";
+                    attrNames += i.name + ",";
                 });
-                temp = temp.Remove(temp.Length - 1);
-                if (temp.Length > 0)
+                attrNames = attrNames.Remove(attrNames.Length - 1);
+                if (attrNames.Length > 0)
                 {
-                    ProductName.Text = item.name + "(" + temp + ")";        //菜品加属性(微微辣)
+                    ProductName.Text = item.name + "(" + attrNames + ")";        //菜品加属性(微微辣)
                 }
 
             }
@@ -69,10 +69,10 @@ namespace DeviceDecode.CustomCtrl
         public JQOrdingSelectedCallback callback { get; set; }
 
         /// <summary>
-        /// Plus is the "-" button. At 0 the count is clamped and RemoveItem is called instead of
+        /// At 0 the count is clamped and RemoveItem is called instead of
         /// ChangesItem, leaving the Count label unchanged.
         /// </summary>
-        private void Plus_Click(object sender, EventArgs e)
+        private void Minus_Click(object sender, EventArgs e)
         {      
             item.count--;       //菜名数量减1
             if (item.count <= 0)

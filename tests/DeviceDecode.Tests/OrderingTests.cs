@@ -115,8 +115,8 @@ namespace DeviceDecode.Tests
                 Assert.Equal(2, Cart(o)[0].gift);
                 TestEnv.Call(selectedSpec, "hide_Click", null, null);
                 Assert.Equal(0, Cart(o)[0].gift);
-                TestEnv.Call(row, "Plus_Click", null, null);
-                TestEnv.Call(row, "Plus_Click", null, null);
+                TestEnv.Call(row, "Minus_Click", null, null);
+                TestEnv.Call(row, "Minus_Click", null, null);
                 Assert.Equal(2, Cart(o).Count);
                 o.Close();
             }
