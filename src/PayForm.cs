@@ -11,7 +11,7 @@ namespace DeviceDecode
     /// 支付窗口: 显示单号和应付金额, 选择支付方式后向服务端提交支付(op 83).
     /// 成功返回 OK; 服务端拒绝时显示其消息, 窗口保留.
     /// </summary>
-    public class TestForm : Form
+    public class PayForm : Form
     {
         private const int PayOp = 83;
 
@@ -22,7 +22,7 @@ namespace DeviceDecode
         /// <summary>
         /// 应付 = (会员价或原价) - 优惠 - 已付
         /// </summary>
-        public TestForm(string orderNO, double primeMoney, double vipMoney, double paidMoney, double discountMoney, bool isVip,
+        public PayForm(string orderNO, double primeMoney, double vipMoney, double paidMoney, double discountMoney, bool isVip,
             double canDiscountMoney, double canVipDiscountMoney, List<JQPayment> payTypes, int type)
         {
             this.orderNO = orderNO;

@@ -17,38 +17,37 @@ namespace DeviceDecode.UI
 {
     public partial class DeskList : Form
     {
-        DeskCell mids;
-        int infoids = 0;
-        List<int> deskInfos = new List<int>();
-        public DeskList(DeskCell ids)
+        DeskCell deskCell;
+        int targetOrderID = 0;
+        List<int> mergedOrderIDs = new List<int>();
+        public DeskList(DeskCell cell)
         {
             InitializeComponent();
-            mids = ids;
+            deskCell = cell;
             JObject data = new JObject();
-            data.Add("IDs", mids.CurrentInfo.orderIDs);
-            string str = string.Empty;
-            str = JQRequest.SendToString(79, data.ToString());
+            data.Add("IDs", deskCell.CurrentInfo.orderIDs);
+            string str = JQRequest.SendToString(79, data.ToString());
             // An empty response shows nothing and leaves the list empty.
             if (str != string.Empty)
             {
-                JObject jo = (JObject)JsonConvert.DeserializeObject(str);
+                JObject reply = (JObject)JsonConvert.DeserializeObject(str);
 
                 // An errorCode of "0" means success; any other code shows the server's message.
-                if (jo["errorCode"].ToString().Equals("0"))
+                if (reply["errorCode"].ToString().Equals("0"))
                 {
-                    JArray jj = JArray.Parse(jo["data"].ToString());
-                    // With no orders returned, infoids stays 0 and deskInfos stays empty.
-                    if (jj.Count <= 0)
+                    JArray orders = JArray.Parse(reply["data"].ToString());
+                    // With no orders returned, targetOrderID stays 0 and mergedOrderIDs stays empty.
+                    if (orders.Count <= 0)
                         return;
-                    foreach (var item in jj)
+                    foreach (var item in orders)
                     {
                         JQDeskInfo model = JQDeskInfo.CreateFromJSON((JObject)item);
                         // Only the first order returned becomes the merge target.
-                        if (deskInfos.Count == 0)
+                        if (mergedOrderIDs.Count == 0)
                         {
-                            infoids = model.ID;
+                            targetOrderID = model.ID;
                         }
-                        deskInfos.Add(model.ID);
+                        mergedOrderIDs.Add(model.ID);
                         deskListView lv = new deskListView(model);
                         this.flowLayoutPanel1.Controls.Add(lv);
                         lv.Click += new EventHandler(Deskitem_Click);
@@ -61,11 +60,11 @@ namespace DeviceDecode.UI
                     // The first order is taken out of the list, so the merge request names it once
                     // as the target and sends only the others. For orders 11, 12 and 13, ID is 11
                     // and IDs is [12, 13].
-                    this.deskInfos.Remove(infoids);
+                    this.mergedOrderIDs.Remove(targetOrderID);
                 }
                 else
                 {
-                    MessageBox.Show(jo["message"].ToString());
+                    MessageBox.Show(reply["message"].ToString());
                 }
             }
         }
@@ -78,7 +77,7 @@ namespace DeviceDecode.UI
         {
             DeviceDecode.CustomCtrl.deskListView dlv = (DeviceDecode.CustomCtrl.deskListView)sender;
             // The cast requires the control's Tag to hold a JQDeskInfo.
-            mids.CurrentInfo = (JQDeskInfo)dlv.Tag;
+            deskCell.CurrentInfo = (JQDeskInfo)dlv.Tag;
             this.DialogResult = DialogResult.OK;
         }
         /// <summary>
@@ -88,9 +87,9 @@ namespace DeviceDecode.UI
         /// <param name="e"></param>
         private void label_Click(object sender, EventArgs e)
         {
-            Label dlv = (Label)sender;
+            Label label = (Label)sender;
             // The cast requires the label's Tag to hold a JQDeskInfo.
-            mids.CurrentInfo = (JQDeskInfo)dlv.Tag;
+            deskCell.CurrentInfo = (JQDeskInfo)label.Tag;
             this.DialogResult = DialogResult.OK;
         }
         /// <summary>
@@ -101,15 +100,14 @@ namespace DeviceDecode.UI
         private void button1_Click(object sender, EventArgs e)
         {
             ReqDataODIDs data = new ReqDataODIDs();
-            data.ID = infoids;
-            data.IDs = deskInfos;
-            string str = string.Empty;
-            str = JQRequest.SendToString(78, JQJSONConvert<ReqDataODIDs>.ToJSON(data));
+            data.ID = targetOrderID;
+            data.IDs = mergedOrderIDs;
+            string str = JQRequest.SendToString(78, JQJSONConvert<ReqDataODIDs>.ToJSON(data));
             if (str != string.Empty)
             {
-                JObject jo = (JObject)JsonConvert.DeserializeObject(str);
+                JObject reply = (JObject)JsonConvert.DeserializeObject(str);
 
-                if (jo["errorCode"].ToString().Equals("0"))
+                if (reply["errorCode"].ToString().Equals("0"))
                 {
                     MessageBox.Show("合桌成功");
                     // Only a picked order closes with OK and reassigns CurrentInfo; here it is
@@ -118,7 +116,7 @@ namespace DeviceDecode.UI
                 }
                 else
                 {
-                    MessageBox.Show(jo["message"].ToString());
+                    MessageBox.Show(reply["message"].ToString());
                 }
             }
         }

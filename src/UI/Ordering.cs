@@ -42,8 +42,8 @@ namespace DeviceDecode.UI
         /// Unfiltered menu that Search filters from. Only Do_Get_Catalist_Complete sets these two,
         /// whereas cataList and productList above are what the list views actually draw.
         /// </summary>
-        private List<JQProductSimple> ProductList;
-        private List<JQCatalogSimple> CataList;
+        private List<JQProductSimple> menuProductList;
+        private List<JQCatalogSimple> menuCataList;
 
         private JQOrderObj order;
 
@@ -312,13 +312,10 @@ namespace DeviceDecode.UI
             try
             {
 
-                string orderNo = orderNO;
-
                 JObject attachJson = new JObject();
-                attachJson.Add("orderNO", orderNo);
+                attachJson.Add("orderNO", orderNO);
 
-                string resultStr = string.Empty;
-                resultStr = JQRequest.SendToString(86, attachJson.ToString());
+                string resultStr = JQRequest.SendToString(86, attachJson.ToString());
 
 
                 if (resultStr != string.Empty)
@@ -362,12 +359,12 @@ namespace DeviceDecode.UI
                                     {
                                         if (i.isSub != 0)
                                         {
-                                            selected.ForEach(mm =>
+                                            selected.ForEach(main =>
                                             {
-                                                if (mm.ODID == i.ODID)
+                                                if (main.ODID == i.ODID)
                                                 {
 
-                                                    mm.addSub(i);
+                                                    main.addSub(i);
                                                 }
                                             });
                                         }
@@ -510,9 +507,7 @@ namespace DeviceDecode.UI
 
             float margin = (e.Bounds.Height - textSize.Height) / 2;
 
-            RectangleF rect;
-
-            rect = new RectangleF();
+            RectangleF rect = new RectangleF();
             rect.Location = new PointF(e.Bounds.Location.X, e.Bounds.Location.Y + margin);
             rect.Size = textSize;
 
@@ -673,7 +668,7 @@ namespace DeviceDecode.UI
 
 
 
-            caculateMoney();
+            calculateMoney();
 
 
         }
@@ -682,7 +677,7 @@ namespace DeviceDecode.UI
         /// Gifted units cost nothing, and each attribute price is added per paid unit. For example,
         /// price 20, one attribute at 3, count 3, gift 1: (20 + 3) × 2 = 46.
         /// </summary>
-        private void caculateMoney()
+        private void calculateMoney()
         {
             double money = 0;
 
@@ -694,9 +689,9 @@ namespace DeviceDecode.UI
 
                 if (item.attrs != null)
                 {
-                    item.attrs.ForEach(mm =>
+                    item.attrs.ForEach(attr =>
                     {
-                        money += mm.price * (item.count - item.gift);
+                        money += attr.price * (item.count - item.gift);
                     });
                 }
 
@@ -728,8 +723,8 @@ namespace DeviceDecode.UI
                 }
             }
 
-            CataList = handle.CataList;
-            ProductList = handle.ProductList;
+            menuCataList = handle.CataList;
+            menuProductList = handle.ProductList;
 
 
             cataList = handle.CataList;
@@ -963,8 +958,8 @@ namespace DeviceDecode.UI
         private void showDialog(JQOrderInfo orderinfo)
         {
 
-            TestForm imp = new TestForm(orderinfo.orderNO, orderinfo.primeMoney, orderinfo.vipMoney, orderinfo.paidMoney, orderinfo.discountMoney, false,orderinfo.canDiscountMoney,orderinfo.canVipDiscountMoney,orderinfo.payTypes,1);
-            if (imp.ShowDialog() == DialogResult.OK)
+            PayForm payForm = new PayForm(orderinfo.orderNO, orderinfo.primeMoney, orderinfo.vipMoney, orderinfo.paidMoney, orderinfo.discountMoney, false,orderinfo.canDiscountMoney,orderinfo.canVipDiscountMoney,orderinfo.payTypes,1);
+            if (payForm.ShowDialog() == DialogResult.OK)
             {
 
 
@@ -987,7 +982,7 @@ namespace DeviceDecode.UI
                 getOrderObj();
             }
 
-            imp.Dispose();
+            payForm.Dispose();
 
             toPayment = 0;
         }
@@ -1019,7 +1014,7 @@ namespace DeviceDecode.UI
                 {
                     JQOrderInfo orderinfo = JQOrderInfo.NewFromJSON(handle.response.data);
 
-                    PayDiloagDelegate payDelegate = new PayDiloagDelegate(showDialog);
+                    PayDialogDelegate payDelegate = new PayDialogDelegate(showDialog);
 
                     this.BeginInvoke(payDelegate, new object[] { orderinfo });
 
@@ -1035,7 +1030,7 @@ namespace DeviceDecode.UI
         }
 
 
-        private delegate void PayDiloagDelegate(JQOrderInfo orderinfo);
+        private delegate void PayDialogDelegate(JQOrderInfo orderinfo);
       
 
 
@@ -1058,7 +1053,7 @@ namespace DeviceDecode.UI
 
         public void ChangesItem(JQProductSimple item)
         {
-            caculateMoney();
+            calculateMoney();
         }
 
         /// <summary>
@@ -1295,7 +1290,7 @@ namespace DeviceDecode.UI
         }
 
         /// <summary>
-        /// Filters ProductList by a case-insensitive substring of name or spell, then rebuilds both
+        /// Filters menuProductList by a case-insensitive substring of name or spell, then rebuilds both
         /// views. Each category's ProductIndex becomes the index of its first match. For example,
         /// if the matches' cataIDs are [5, 5, 7], category 5 maps to 0, category 7 maps to 2, and
         /// every other category maps to -1.
@@ -1309,7 +1304,7 @@ namespace DeviceDecode.UI
             if (search == null || search.Trim().Length <= 0)
             {
 
-                newProductList = ProductList;
+                newProductList = menuProductList;
                 
             }
             else
@@ -1319,9 +1314,9 @@ namespace DeviceDecode.UI
 
                 newProductList = new List<JQProductSimple>();
 
-                for (int i = 0; i < ProductList.Count; i++)
+                for (int i = 0; i < menuProductList.Count; i++)
                 {
-                    JQProductSimple p = ProductList[i];
+                    JQProductSimple p = menuProductList[i];
 
                     if (p.name != null && p.name.ToUpper().Contains(search) || p.spell != null && p.spell.ToUpper().Contains(search))
                     {
@@ -1481,19 +1476,19 @@ namespace DeviceDecode.UI
 
             List<JQCatalogSimple> catas = new List<JQCatalogSimple>();
 
-            List<JQProductSimple> proudcts = new List<JQProductSimple>();
+            List<JQProductSimple> products = new List<JQProductSimple>();
 
 
 
-            List<Hashtable> cataList = menuManage.SelectListToMap(null,true);
+            List<Hashtable> cataRows = menuManage.SelectListToMap(null,true);
 
-            foreach (Hashtable h in cataList)
+            foreach (Hashtable h in cataRows)
             {
                 catas.Add(MenuManage.HashtableToJQCatalogSimple(h));
                 
             }
 
-            String withoutCon = String.Empty;
+            String where = String.Empty;
 
             if (search != null && !"".Equals(search.Trim()))
             {
@@ -1501,25 +1496,25 @@ namespace DeviceDecode.UI
                 // literal, so "O'K" becomes "O''K".
                 string escapedSearch = search.Replace("'", "''");
 
-                Regex laRegex = new Regex(@"^[a-zA-Z]");
+                Regex letterRegex = new Regex(@"^[a-zA-Z]");
                 // Text that starts with a letter is matched against the lower-cased spell column.
                 // Anything else is matched against name.
-                if (laRegex.IsMatch(search))
+                if (letterRegex.IsMatch(search))
                 {
-                    withoutCon = string.Format("where spell like '%{0}%'", escapedSearch.ToLower());
+                    where = string.Format("where spell like '%{0}%'", escapedSearch.ToLower());
                 }
                 else
                 {
 
-                    withoutCon = string.Format("where name like '%{0}%'", escapedSearch);
+                    where = string.Format("where name like '%{0}%'", escapedSearch);
                 }
             }
-            List<Hashtable> productList = productManage.SelectListToMap(withoutCon,true);
+            List<Hashtable> productRows = productManage.SelectListToMap(where,true);
 
 
             int productIndex = 0;
 
-            foreach (Hashtable h in productList)
+            foreach (Hashtable h in productRows)
             {
                 JQProductSimple p = ProductManage.HashtableToJQProductSimple(h);
 
@@ -1534,7 +1529,7 @@ namespace DeviceDecode.UI
                         p.AddAttrItem(ProductAttrManage.HashtableToJQProductAttrItem(ah));
                     }
 
-                    proudcts.Add(p);
+                    products.Add(p);
 
 
 
@@ -1555,7 +1550,7 @@ namespace DeviceDecode.UI
             }
 
             this.cataList = catas;
-            this.productList = proudcts;
+            this.productList = products;
             this.remarks = null;
 
             CataListView.Clear();
@@ -1567,7 +1562,7 @@ namespace DeviceDecode.UI
                 CataListView.Items.Add(item);
             }
 
-            for (int i = 0; i < proudcts.Count; i++)
+            for (int i = 0; i < products.Count; i++)
             {
                 ListViewItem item = new ListViewItem();
                 ProductListView.Items.Add(item);

@@ -50,32 +50,31 @@ namespace DeviceDecode.UI
             this.InitializeComponent();
             try
             {
-                JObject jo = new JObject();
-                jo.Add("cataIndex", -1);
-                string result = string.Empty;
-                result = JQRequest.SendToString(4, jo.ToString());
+                JObject request = new JObject();
+                request.Add("cataIndex", -1);
+                string result = JQRequest.SendToString(4, request.ToString());
                 if (result != string.Empty)
                 {
-                    JObject jo2 = (JObject)JsonConvert.DeserializeObject(result);
-                    if (jo2["errorCode"].ToString().Equals("0"))
+                    JObject reply = (JObject)JsonConvert.DeserializeObject(result);
+                    if (reply["errorCode"].ToString().Equals("0"))
                     {
                         this.menus = new List<Menu>();
-                        JObject objec = (JObject)JsonConvert.DeserializeObject(jo2["data"].ToString());
-                        if (int.Parse(objec["count"].ToString()) > 0)
+                        JObject data = (JObject)JsonConvert.DeserializeObject(reply["data"].ToString());
+                        if (int.Parse(data["count"].ToString()) > 0)
                         {
-                            JArray ja = JArray.Parse(objec["items"].ToString());
+                            JArray items = JArray.Parse(data["items"].ToString());
                             // The placeholder with id -1 is always the first item, so a fresh form
                             // shows it selected. Button1_Click treats id -1 as no category chosen.
-                            Menu menu1 = new Menu();
-                            menu1.id = -1;
-                            menu1.name = "选择菜类";
-                            this.menus.Add(menu1);
-                            for (int i = 0; i < ja.Count; i++)
+                            Menu placeholder = new Menu();
+                            placeholder.id = -1;
+                            placeholder.name = "选择菜类";
+                            this.menus.Add(placeholder);
+                            for (int i = 0; i < items.Count; i++)
                             {
-                                Menu menu2 = new Menu();
-                                menu2.id = int.Parse(ja[i]["ID"].ToString());
-                                menu2.name = ja[i]["name"].ToString();
-                                this.menus.Add(menu2);
+                                Menu item = new Menu();
+                                item.id = int.Parse(items[i]["ID"].ToString());
+                                item.name = items[i]["name"].ToString();
+                                this.menus.Add(item);
                             }
                             // Through ValueMember, SelectedValue yields the category id, which
                             // Button1_Click parses back with int.Parse.
@@ -187,21 +186,21 @@ namespace DeviceDecode.UI
                     int cpCount = 0;
                     try
                     {
-                        bool flag2 = false;
+                        bool invalid = false;
                         cpCount = int.Parse(this.cpCount.Text);
                         // The accepted range is 1 to 999 inclusive. Text beyond the int range
                         // throws and is reported as a format error.
                         if (cpCount > 999)
                         {
-                            flag2 = true;
+                            invalid = true;
                             MessageBox.Show("份数必须小于999");
                         }
                         else if (cpCount <= 0)
                         {
-                            flag2 = true;
+                            invalid = true;
                             MessageBox.Show("份数必须大于0");
                         }
-                        if (flag2)
+                        if (invalid)
                         {
                             this.cpCount.Focus();
                             return;
@@ -219,23 +218,22 @@ namespace DeviceDecode.UI
                     {
                         // The quantity is not sent; it is applied only to the product returned by
                         // the server.
-                        JObject obj2 = new JObject();
-                        obj2.Add("name", cpName);
-                        obj2.Add("cataID", cpMenu);
-                        obj2.Add("price", cpMoney);
-                        obj2.Add("desc", cpRemark);
+                        JObject dish = new JObject();
+                        dish.Add("name", cpName);
+                        dish.Add("cataID", cpMenu);
+                        dish.Add("price", cpMoney);
+                        dish.Add("desc", cpRemark);
 
-                        string result = string.Empty;
-                        result = JQRequest.SendToString(5, obj2.ToString());
+                        string result = JQRequest.SendToString(5, dish.ToString());
                         // An empty reply or a non-zero errorCode leaves the form open without any
                         // message.
                         if (result != string.Empty)
                         {
-                            JObject objec = (JObject)JsonConvert.DeserializeObject(result);
-                            Console.WriteLine(" jo.ToString() :" + objec.ToString());
-                            if (objec["errorCode"].ToString().Equals("0"))
+                            JObject reply = (JObject)JsonConvert.DeserializeObject(result);
+                            Console.WriteLine(" jo.ToString() :" + reply.ToString());
+                            if (reply["errorCode"].ToString().Equals("0"))
                             {
-                                JObject foodObj = (JObject)JsonConvert.DeserializeObject(objec["data"].ToString());
+                                JObject foodObj = (JObject)JsonConvert.DeserializeObject(reply["data"].ToString());
                                 JQProductSimple cp = new JQProductSimple();
                                 // Each field is copied only when present in the reply; absent ones
                                 // keep the defaults of JQProductSimple. The reply's reservePrice

@@ -50,7 +50,7 @@ namespace DeviceDecode.UI
                 //朗读完成
                 speech.SpeakCompleted += new EventHandler<SpeakCompletedEventArgs>(speech_SpeakCompleted);
                 //声音改变
-                speech.VoiceChange += new EventHandler<VoiceChangeEventArgs>(speeck_VoiceChaged);
+                speech.VoiceChange += new EventHandler<VoiceChangeEventArgs>(speech_VoiceChanged);
             }
             catch (Exception ex)
             {
@@ -65,7 +65,7 @@ namespace DeviceDecode.UI
         {
         }
 
-        private void speeck_VoiceChaged(object ss, VoiceChangeEventArgs e)
+        private void speech_VoiceChanged(object sender, VoiceChangeEventArgs e)
         {
         }
 

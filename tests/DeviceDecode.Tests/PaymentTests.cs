@@ -7,7 +7,7 @@ using Xunit;
 namespace DeviceDecode.Tests
 {
     /// <summary>
-    /// The cashier's path: Ordering with directPay submits without printing and opens TestForm.
+    /// The cashier's path: Ordering with directPay submits without printing and opens PayForm.
     /// </summary>
     public class PaymentTests
     {
@@ -49,7 +49,7 @@ namespace DeviceDecode.Tests
             JObject order;
             using (Dialogs dialogs = new Dialogs(f =>
             {
-                if (!(f is TestForm)) return false;
+                if (!(f is PayForm)) return false;
                 shown = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text));
                 Click(ButtonOf(f, "确认支付"));
                 return true;
@@ -72,7 +72,7 @@ namespace DeviceDecode.Tests
             Dialogs dialogs = null;
             using (dialogs = new Dialogs(f =>
             {
-                if (!(f is TestForm)) return false;
+                if (!(f is PayForm)) return false;
                 if (step++ == 0)
                 {
                     f.Controls.OfType<TextBox>().Single().Text = "10";
@@ -96,7 +96,7 @@ namespace DeviceDecode.Tests
             {
                 using (new Dialogs(f =>
                 {
-                    if (!(f is TestForm)) return false;
+                    if (!(f is PayForm)) return false;
                     Click(ButtonOf(f, "确认支付"));
                     return true;
                 }))
