@@ -378,7 +378,7 @@ namespace DeviceDecode.CustomCtrl
                     return;
                 }
                 if (canSelect)
-                    callback.Clicked((1));
+                    callback.Clicked(1);
                 else
                     callback.Clicked(0);
             }

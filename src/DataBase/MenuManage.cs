@@ -175,7 +175,7 @@ namespace DeviceDecode.DataBase
 		 */
 		public int UpdateOne(string update, string where)
 		{
-			if (("".Equals(update.Trim()) || where.Trim().Equals("")))
+			if ("".Equals(update.Trim()) || where.Trim().Equals(""))
 			{
 				return -1;
 			}

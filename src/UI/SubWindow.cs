@@ -18,7 +18,7 @@ namespace DeviceDecode.UI
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            ShowScrollBar(m.HWnd, SB_HORZ, (int)0);
+            ShowScrollBar(m.HWnd, SB_HORZ, 0);
             base.WndProc(ref m);
         }
     }
