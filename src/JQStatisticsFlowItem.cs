@@ -21,10 +21,6 @@ namespace DeviceDecode
         /// 桌台名称
         /// </summary>
         public string deskName { get; set; }
-        /// <summary>
-        /// Spelling of peroid stands as is. Renaming it changes the property name seen by any
-        /// binding or serializer.
-        /// </summary>
         public string peroid { get; set; }//时间段
         public string date { get; set; }
 
