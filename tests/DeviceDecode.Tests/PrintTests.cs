@@ -182,14 +182,22 @@ namespace DeviceDecode.Tests
             PrintDocumentChild plain = Slip(order);
             plain.orderInfo.payURL = "https://pay.example/p?o=1";
             plain.orderInfo.needQRCode = 1;
-            PrintDocumentChild qr = Slip(order);
-            qr.orderInfo.payURL = "https://pay.example/p?o=1";
-            qr.orderInfo.needQRCode = 1;
-            qr.print.isPay = 1;
-            qr.print.fontSize = 3;
+            Func<string> printQR = () =>
+            {
+                PrintDocumentChild qr = Slip(order);
+                qr.orderInfo.payURL = "https://pay.example/p?o=1";
+                qr.orderInfo.needQRCode = 1;
+                qr.print.isPay = 1;
+                qr.print.fontSize = 3;
+                return Print(qr, JQPrint.drawAgainPrint, "-bbox");
+            };
             string normal = Print(plain, JQPrint.drawAgainPrint, "-bbox");
             Assert.Equal(0, Images());
-            string bold = Print(qr, JQPrint.drawAgainPrint, "-bbox");
+            string bold = printQR();
+            // Now and then Mono's libgdiplus hands the printer the bitmap fully transparent (seen in
+            // the PostScript that CUPS spooled). A second print tells that from a code never drawn.
+            if (Images() == 0)
+                bold = printQR();
             Assert.Equal(1, Images());
             // The bold layout's larger rows make the same slip longer.
             Assert.True(LastRowBottom(bold) > LastRowBottom(normal) * 1.1, bold);
